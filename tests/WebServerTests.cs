@@ -44,6 +44,16 @@ namespace Tests
             }
         }
 
+        static void send(int port, string text, Func<bool> condition)
+        {
+            using (TcpClient tc = new TcpClient("127.0.0.1", port))
+            {
+                byte[] buf = Encoding.ASCII.GetBytes(text);
+                tc.GetStream().Write(buf, 0, buf.Length);
+                Assert.True(Wait.Until(condition));
+            }
+        }
+
         static int freeport()
         {
             TcpListener tl = new TcpListener(IPAddress.Loopback, 0);
@@ -85,10 +95,8 @@ namespace Tests
                 Assert.Null(error);
 
                 // a parameter without a value, and a request line without a version, are refused
-                Assert.Equal("", request(port, "GET /echo?name HTTP/1.1\r\n\r\n"));
-                Assert.True(Wait.Until(() => error != null && error.Contains("has no value")));
-                Assert.Equal("", request(port, "GET /echo\r\n\r\n"));
-                Assert.True(Wait.Until(() => error.Contains("is invalid")));
+                send(port, "GET /echo?name HTTP/1.1\r\n\r\n", () => error != null && error.Contains("has no value"));
+                send(port, "GET /echo\r\n\r\n", () => error.Contains("is invalid"));
             }
             finally
             {

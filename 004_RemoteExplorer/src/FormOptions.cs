@@ -1,6 +1,6 @@
 namespace RemoteExplorer
 {
-    using Settings;
+    using static Settings;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -1593,7 +1593,6 @@ namespace RemoteExplorer
             // dataGridViewRemoteHosts
             // 
             this.dataGridViewRemoteHosts.AutoGenerateColumns = false;
-            this.dataGridViewRemoteHosts.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             this.dataGridViewRemoteHosts.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.dataGridViewRemoteHosts.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.hostDataGridViewTextBoxColumn,
@@ -1602,6 +1601,7 @@ namespace RemoteExplorer
             this.passwordDataGridViewTextBoxColumn});
             this.dataGridViewRemoteHosts.DataMember = "RemoteHosts";
             this.dataGridViewRemoteHosts.DataSource = this.dataSetSettings;
+            this.dataGridViewRemoteHosts.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             this.dataGridViewRemoteHosts.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dataGridViewRemoteHosts.Location = new System.Drawing.Point(3, 3);
             this.dataGridViewRemoteHosts.Name = "dataGridViewRemoteHosts";
@@ -1652,13 +1652,13 @@ namespace RemoteExplorer
             // dataGridViewUsers
             // 
             this.dataGridViewUsers.AutoGenerateColumns = false;
-            this.dataGridViewUsers.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             this.dataGridViewUsers.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.dataGridViewUsers.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.nameDataGridViewTextBoxColumn1,
             this.passwordDataGridViewTextBoxColumn1});
             this.dataGridViewUsers.DataMember = "Users";
             this.dataGridViewUsers.DataSource = this.dataSetSettings;
+            this.dataGridViewUsers.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             this.dataGridViewUsers.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dataGridViewUsers.Location = new System.Drawing.Point(3, 3);
             this.dataGridViewUsers.Name = "dataGridViewUsers";
@@ -1764,13 +1764,13 @@ namespace RemoteExplorer
             // dataGridView1
             // 
             this.dataGridView1.AutoGenerateColumns = false;
-            this.dataGridView1.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             this.dataGridView1.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.dataGridView1.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.extensionDataGridViewTextBoxColumn,
             this.isVideoDataGridViewCheckBoxColumn});
             this.dataGridView1.DataMember = "MediaTypes";
             this.dataGridView1.DataSource = this.dataSetSettings;
+            this.dataGridView1.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             this.dataGridView1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dataGridView1.Location = new System.Drawing.Point(3, 3);
             this.dataGridView1.Name = "dataGridView1";
@@ -1921,7 +1921,6 @@ namespace RemoteExplorer
             // dataGridViewChannels
             // 
             this.dataGridViewChannels.AutoGenerateColumns = false;
-            this.dataGridViewChannels.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             this.dataGridViewChannels.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.dataGridViewChannels.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.favoriteDataGridViewCheckBoxColumn1,
@@ -1929,6 +1928,7 @@ namespace RemoteExplorer
             this.nameDataGridViewTextBoxColumn});
             this.dataGridViewChannels.DataMember = "Channels";
             this.dataGridViewChannels.DataSource = this.dataSetSettings;
+            this.dataGridViewChannels.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             this.dataGridViewChannels.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dataGridViewChannels.Location = new System.Drawing.Point(3, 3);
             this.dataGridViewChannels.Name = "dataGridViewChannels";

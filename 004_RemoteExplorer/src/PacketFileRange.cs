@@ -94,7 +94,7 @@ namespace RemoteExplorer
 		// packet type
 		public override byte GetPacketType()
 		{
-			return (byte)PACK_TYPE.FILERANGECHECKSUMS;
+			return (byte)PacketType.FileRangeCheckSums;
 		}
 
 		// override from base

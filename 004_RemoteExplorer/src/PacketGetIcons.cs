@@ -16,7 +16,7 @@ namespace RemoteExplorer
 		// packet type
 		public override byte GetPacketType()
 		{
-			return (byte)PACK_TYPE.GETICONS;
+			return (byte)PacketType.GetIcons;
 		}
 
 		// called at receiving node

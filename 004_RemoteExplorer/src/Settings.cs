@@ -408,7 +408,7 @@ namespace RemoteExplorer
                 // Credentials are stored as one encoded string under the key "SettingsRE"; save()
                 // must pass the same key or existing hosts lose their user and password.
                 if (xeChild != null)
-                    CredentialEncoding.decode(xeChild.InnerText, "SettingsRE", ref user, ref password);
+                    CredentialEncoding.decode(xeChild.InnerText, "SettingsRE", out user, out password);
             }
             public XmlElement save(XmlDocument xd)
             {
