@@ -14,9 +14,17 @@ namespace RemoteExplorer
     public class Form1 : Form
     {
         public PacketManagerCollection pmc = new PacketManagerCollection();
+        // the connected remote host; null: this computer
+        public PacketManager pmremote = null;
         private WebServer.WebServer webserver = new WebServer.WebServer();
 
         private IContainer components;
+        private MenuStrip menuStrip1;
+        private ToolStripMenuItem toolsToolStripMenuItem;
+        private ToolStripMenuItem optionsToolStripMenuItem;
+        private ToolStripMenuItem connectToolStripMenuItem;
+        private ToolStripMenuItem remoteHostToolStripMenuItem;
+        private ToolStripMenuItem remoteOptionsToolStripMenuItem;
         private ListView listViewMessages;
         private ColumnHeader columnHeaderTime;
         private ColumnHeader columnHeaderMessage;
@@ -147,6 +155,100 @@ namespace RemoteExplorer
             this.notifyIcon1.ShowBalloonTip(3000, title, message == "" ? title : message, ToolTipIcon.Info);
         }
 
+        private void optionsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            new FormOptions(null, 0, null).ShowDialog(this);
+        }
+
+        private void connectToolStripMenuItem_DropDownOpening(object sender, EventArgs e)
+        {
+            this.connectToolStripMenuItem.DropDownItems.Clear();
+            foreach (Settings.RemoteHost rh in Common.settings.RemoteHosts)
+            {
+                ToolStripItem tsi = this.connectToolStripMenuItem.DropDownItems.Add(rh.host + ":" + rh.port + " (" + rh.user + ")");
+                tsi.Tag = rh;
+                tsi.Click += this.tsiRemoteHost_Click;
+            }
+
+            this.connectToolStripMenuItem.DropDownItems.Add(new ToolStripSeparator());
+            this.connectToolStripMenuItem.DropDownItems.Add("This Computer", null, this.tsiThisComputer_Click);
+        }
+
+        private void tsiRemoteHost_Click(object sender, EventArgs e)
+        {
+            this.connect((Settings.RemoteHost)((ToolStripItem)sender).Tag);
+        }
+
+        private void tsiThisComputer_Click(object sender, EventArgs e)
+        {
+            this.disconnectremote();
+            Common.AddMessage("This Computer");
+        }
+
+        private void disconnectremote()
+        {
+            PacketManager pm = this.pmremote;
+            this.pmremote = null;
+            if (pm != null)
+            {
+                pm.Disconnect();
+            }
+        }
+
+        /// <summary>
+        /// Connects to a remote host with its user and password; a host that does not answer the
+        /// connect within a few seconds has refused the user.
+        /// </summary>
+        public void connect(Settings.RemoteHost rh)
+        {
+            this.disconnectremote();
+            Common.settings.LastRemoteHost = rh.host;
+            Common.settings.save();
+
+            Common.AddMessage("Connecting", rh.host + ":" + rh.port, rh.user);
+            PacketManager pm = this.pmc.Connect(rh.host, rh.port, new User(rh.user, rh.password));
+            if (pm == null)
+            {
+                return;
+            }
+
+            this.pmremote = pm;
+            BackgroundWorker bwConnect = new BackgroundWorker();
+            bwConnect.DoWork += this.bwConnect_DoWork;
+            bwConnect.RunWorkerAsync(pm);
+        }
+
+        private void bwConnect_DoWork(object sender, DoWorkEventArgs e)
+        {
+            PacketManager pm = (PacketManager)e.Argument;
+            for (int i = 0; i < 100; i++)
+            {
+                if (this.pmc.GetPacketManagers().Contains(pm))
+                {
+                    return;
+                }
+
+                System.Threading.Thread.Sleep(100);
+            }
+
+            Common.AddMessage("Error", pm.info.host, "The connection was refused (user or password)");
+            if (this.pmremote == pm)
+            {
+                this.disconnectremote();
+            }
+        }
+
+        private void remoteOptionsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (this.pmremote == null)
+            {
+                Common.AddMessage("Error", "Not connected to a remote host");
+                return;
+            }
+
+            new FormOptions(this.pmremote, 0, null).Show(this);
+        }
+
         private void timerRecordings_Tick(object sender, EventArgs e)
         {
             Common.recordings.checkrecordings();
@@ -187,6 +289,12 @@ namespace RemoteExplorer
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
+            this.menuStrip1 = new System.Windows.Forms.MenuStrip();
+            this.toolsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.optionsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.connectToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.remoteHostToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.remoteOptionsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.listViewMessages = new System.Windows.Forms.ListView();
             this.columnHeaderTime = new System.Windows.Forms.ColumnHeader();
             this.columnHeaderMessage = new System.Windows.Forms.ColumnHeader();
@@ -194,7 +302,52 @@ namespace RemoteExplorer
             this.columnHeaderMore = new System.Windows.Forms.ColumnHeader();
             this.notifyIcon1 = new System.Windows.Forms.NotifyIcon(this.components);
             this.timerRecordings = new System.Windows.Forms.Timer(this.components);
+            this.menuStrip1.SuspendLayout();
             this.SuspendLayout();
+            // 
+            // menuStrip1
+            // 
+            this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toolsToolStripMenuItem,
+            this.connectToolStripMenuItem,
+            this.remoteHostToolStripMenuItem});
+            this.menuStrip1.Location = new System.Drawing.Point(0, 0);
+            this.menuStrip1.Name = "menuStrip1";
+            this.menuStrip1.Size = new System.Drawing.Size(632, 24);
+            this.menuStrip1.TabIndex = 1;
+            // 
+            // toolsToolStripMenuItem
+            // 
+            this.toolsToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.optionsToolStripMenuItem});
+            this.toolsToolStripMenuItem.Name = "toolsToolStripMenuItem";
+            this.toolsToolStripMenuItem.Text = "Tools";
+            // 
+            // optionsToolStripMenuItem
+            // 
+            this.optionsToolStripMenuItem.Name = "optionsToolStripMenuItem";
+            this.optionsToolStripMenuItem.Text = "Options...";
+            this.optionsToolStripMenuItem.Click += new System.EventHandler(this.optionsToolStripMenuItem_Click);
+            // 
+            // connectToolStripMenuItem
+            // 
+            this.connectToolStripMenuItem.DropDownItems.Add(new System.Windows.Forms.ToolStripSeparator());
+            this.connectToolStripMenuItem.Name = "connectToolStripMenuItem";
+            this.connectToolStripMenuItem.Text = "Connect";
+            this.connectToolStripMenuItem.DropDownOpening += new System.EventHandler(this.connectToolStripMenuItem_DropDownOpening);
+            // 
+            // remoteHostToolStripMenuItem
+            // 
+            this.remoteHostToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.remoteOptionsToolStripMenuItem});
+            this.remoteHostToolStripMenuItem.Name = "remoteHostToolStripMenuItem";
+            this.remoteHostToolStripMenuItem.Text = "Remote Host";
+            // 
+            // remoteOptionsToolStripMenuItem
+            // 
+            this.remoteOptionsToolStripMenuItem.Name = "remoteOptionsToolStripMenuItem";
+            this.remoteOptionsToolStripMenuItem.Text = "Options...";
+            this.remoteOptionsToolStripMenuItem.Click += new System.EventHandler(this.remoteOptionsToolStripMenuItem_Click);
             // 
             // listViewMessages
             // 
@@ -250,10 +403,15 @@ namespace RemoteExplorer
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(632, 372);
             this.Controls.Add(this.listViewMessages);
+            this.Controls.Add(this.menuStrip1);
+            this.MainMenuStrip = this.menuStrip1;
             this.Name = "Form1";
             this.Text = "Remote Explorer";
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.Form1_FormClosed);
+            this.menuStrip1.ResumeLayout(false);
+            this.menuStrip1.PerformLayout();
             this.ResumeLayout(false);
+            this.PerformLayout();
         }
 
         #endregion
