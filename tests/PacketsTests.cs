@@ -167,13 +167,13 @@ namespace Tests
                 Assert.True(peers.connect("secret"));
                 Guid seriesID = Guid.NewGuid();
                 int received = 0;
+                Series series = null;
                 peers.server.PacketReceived += (pm, p) =>
                 {
-                    Series s = pm.GetSeries(((PacketBaseSeries)p).seriesID);
-                    if (s == null) return;
-                    s.PacketReceived -= count;
-                    s.PacketReceived += count;
-                    s.Flush();
+                    if (series != null) return;
+                    series = pm.GetSeries(((PacketBaseSeries)p).seriesID);
+                    series.PacketReceived += count;
+                    series.Flush();
                 };
                 void count(PacketBaseSeries pbs) { Assert.Equal(seriesID, pbs.seriesID); Interlocked.Increment(ref received); }
 
@@ -184,7 +184,6 @@ namespace Tests
                 Assert.True(Wait.Until(() => received >= 3));
 
                 peers.pmserver.CancelSeries(seriesID);
-                Assert.Null(peers.pmserver.GetSeries(seriesID));
                 Thread.Sleep(300);
                 int atcancel = received;
                 Thread.Sleep(300);

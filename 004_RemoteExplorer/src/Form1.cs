@@ -1,6 +1,7 @@
 namespace RemoteExplorer
 {
     using System;
+    using System.Collections.Generic;
     using System.ComponentModel;
     using System.Linq;
     using System.Windows.Forms;
@@ -16,6 +17,8 @@ namespace RemoteExplorer
         public PacketManagerCollection pmc = new PacketManagerCollection();
         // the connected remote host; null: this computer
         public PacketManager pmremote = null;
+        // the folder listed in the folder view
+        public string fpathfolder = "/";
         private WebServer.WebServer webserver = new WebServer.WebServer();
 
         private IContainer components;
@@ -25,6 +28,19 @@ namespace RemoteExplorer
         private ToolStripMenuItem connectToolStripMenuItem;
         private ToolStripMenuItem remoteHostToolStripMenuItem;
         private ToolStripMenuItem remoteOptionsToolStripMenuItem;
+        private Panel panelPath;
+        private Button buttonUp;
+        private TextBox textBoxPath;
+        public ListView listViewFiles;
+        private ColumnHeader columnHeaderName;
+        private ColumnHeader columnHeaderType;
+        private ContextMenuStrip contextMenuStripFiles;
+        private ToolStripMenuItem openToolStripMenuItem;
+        private ToolStripMenuItem downloadToolStripMenuItem;
+        private ToolStripMenuItem uploadToolStripMenuItem;
+        private ToolStripMenuItem copyToToolStripMenuItem;
+        private ToolStripMenuItem moveToToolStripMenuItem;
+        private ToolStripMenuItem deleteToolStripMenuItem;
         private ListView listViewMessages;
         private ColumnHeader columnHeaderTime;
         private ColumnHeader columnHeaderMessage;
@@ -96,6 +112,10 @@ namespace RemoteExplorer
                     return new PacketSettings();
                 case PacketType.FileOperations:
                     return new PacketFileOperations();
+                case PacketType.Files:
+                    return new PacketFiles();
+                case PacketType.FileProperties:
+                    return new PacketFileProperties();
             }
             return null;
         }
@@ -183,6 +203,7 @@ namespace RemoteExplorer
         {
             this.disconnectremote();
             Common.AddMessage("This Computer");
+            this.listfolder("/");
         }
 
         private void disconnectremote()
@@ -225,6 +246,7 @@ namespace RemoteExplorer
             {
                 if (this.pmc.GetPacketManagers().Contains(pm))
                 {
+                    this.BeginInvoke(new Action<string>(this.listfolder), "/");
                     return;
                 }
 
@@ -247,6 +269,291 @@ namespace RemoteExplorer
             }
 
             new FormOptions(this.pmremote, 0, null).Show(this);
+        }
+
+        private void Form1_Load(object sender, EventArgs e)
+        {
+            this.listfolder(this.fpathfolder);
+        }
+
+        private static void adderrors(string rErrors)
+        {
+            foreach (string line in rErrors.Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                Common.AddMessage(new string[] { "Error" }.Concat(line.Split('\t')).ToArray());
+            }
+        }
+
+        /// <summary>
+        /// Lists a folder of the chosen host (this computer or the connected one) in the folder view.
+        /// </summary>
+        public void listfolder(string fpath)
+        {
+            PacketFiles p = new PacketFiles();
+            p.qfpath = fpath;
+            ProcessPacket pp = new ProcessPacket(this.pmremote, this.pmremote == null, p);
+            pp.Completed += this.ppFiles_Completed;
+            pp.Start();
+        }
+
+        private void ppFiles_Completed(ProcessPacket pp)
+        {
+            PacketFiles p = (PacketFiles)pp.p;
+            if (p.rErrors != "")
+            {
+                adderrors(p.rErrors);
+                return;
+            }
+
+            this.BeginInvoke(new Action<Files>(this.showfiles), p.rfiles);
+
+            // the icons the view lacks come from the host
+            PacketGetIcons pgi = new PacketGetIcons();
+            pgi.qiconmd5s = p.rfiles.files.Where(f => f.iconmd5 != null).Select(f => f.iconmd5).Distinct().Where(md5 => !Common.imagelisticons.contains(md5)).ToArray();
+            if (pgi.qiconmd5s.Length == 0)
+            {
+                return;
+            }
+
+            ProcessPacket ppicons = new ProcessPacket(pp.pm, pp.fllocal, pgi);
+            ppicons.Completed += this.ppIcons_Completed;
+            ppicons.Start();
+        }
+
+        private void ppIcons_Completed(ProcessPacket pp)
+        {
+            PacketGetIcons p = (PacketGetIcons)pp.p;
+            this.BeginInvoke(new Action(() =>
+            {
+                for (int i = 0; i < p.qiconmd5s.Length; i++)
+                {
+                    Common.imagelisticons.add(p.qiconmd5s[i], p.ricons[i]);
+                }
+
+                this.listViewFiles.Invalidate();
+            }));
+        }
+
+        private void showfiles(Files files)
+        {
+            this.fpathfolder = files.folders[0].fpath;
+            this.textBoxPath.Text = this.fpathfolder;
+            this.listViewFiles.BeginUpdate();
+            this.listViewFiles.Items.Clear();
+            for (int i = 1; i < files.folders.Length; i++)
+            {
+                ListViewItem lvi = this.listViewFiles.Items.Add(System.IO.Path.GetFileName(files.folders[i].fpath));
+                lvi.SubItems.Add("Folder");
+                lvi.Tag = files.folders[i].fpath;
+            }
+
+            for (int i = 0; i < files.files.Length; i++)
+            {
+                ListViewItem lvi = this.listViewFiles.Items.Add(files.files[i].name);
+                lvi.SubItems.Add("File");
+                lvi.Tag = files.getfpathbyix(i);
+                if (files.files[i].iconmd5 != null)
+                {
+                    lvi.ImageKey = files.files[i].iconmd5.convert();
+                }
+            }
+
+            this.listViewFiles.EndUpdate();
+        }
+
+        private string[] selectedpaths()
+        {
+            return this.listViewFiles.SelectedItems.Cast<ListViewItem>().Select(lvi => (string)lvi.Tag).ToArray();
+        }
+
+        /// <summary>
+        /// Opens a folder (lists it) or an image (shows it).
+        /// </summary>
+        public void open(string fpath, bool flfolder)
+        {
+            if (flfolder)
+            {
+                this.listfolder(fpath);
+            }
+            else if (Common.settings.ExtensionsImage.Contains(System.IO.Path.GetExtension(fpath).ToLower()))
+            {
+                this.openimage(fpath);
+            }
+        }
+
+        private void openimage(string fpath)
+        {
+            if (this.pmremote == null)
+            {
+                new FormImage(fpath).Show(this);
+                return;
+            }
+
+            // a remote image is fetched first
+            ProcessFileTransfer pft = new ProcessFileTransfer(this.pmremote, false, System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetFileName(fpath)), fpath);
+            pft.Completed += p =>
+            {
+                adderrors(p.rErrors);
+                if (p.rErrors == "")
+                {
+                    this.BeginInvoke(new Action(() => new FormImage(p.fpathlocal).Show(this)));
+                }
+            };
+            pft.Start();
+        }
+
+        /// <summary>
+        /// Copies, moves (into targetfolder) or deletes files and folders of the chosen host; the
+        /// folder is listed again after.
+        /// </summary>
+        internal void fileoperations(PacketFileOperations.FileOperationType type, string[] fpaths, string targetfolder)
+        {
+            List<PacketFileOperations.FileOperation> l = new List<PacketFileOperations.FileOperation>();
+            foreach (string fpath in fpaths)
+            {
+                PacketFileOperations.FileOperation fo = new PacketFileOperations.FileOperation();
+                fo.type = type;
+                fo.fpath1 = fpath;
+                if (type != PacketFileOperations.FileOperationType.Delete)
+                {
+                    fo.fpath2 = System.IO.Path.Combine(targetfolder, System.IO.Path.GetFileName(fpath));
+                }
+
+                l.Add(fo);
+            }
+
+            ProcessFileOperations pfo = new ProcessFileOperations(this.pmremote, this.pmremote == null, l);
+            pfo.Completed += p =>
+            {
+                adderrors(p.rErrors);
+                this.BeginInvoke(new Action<string>(this.listfolder), this.fpathfolder);
+            };
+            pfo.Start();
+        }
+
+        /// <summary>
+        /// Downloads files of the connected host into a folder of this computer.
+        /// </summary>
+        public void download(string[] fpaths, string localfolder)
+        {
+            foreach (string fpath in fpaths)
+            {
+                this.transfer(false, System.IO.Path.Combine(localfolder, System.IO.Path.GetFileName(fpath)), fpath);
+            }
+        }
+
+        /// <summary>
+        /// Uploads files of this computer into a folder of the connected host.
+        /// </summary>
+        public void upload(string[] localfpaths, string remotefolder)
+        {
+            foreach (string fpath in localfpaths)
+            {
+                this.transfer(true, fpath, System.IO.Path.Combine(remotefolder, System.IO.Path.GetFileName(fpath)));
+            }
+        }
+
+        private void transfer(bool flupload, string fpathlocal, string fpathremote)
+        {
+            if (this.pmremote == null)
+            {
+                Common.AddMessage("Error", "Not connected to a remote host");
+                return;
+            }
+
+            ProcessFileTransfer pft = new ProcessFileTransfer(this.pmremote, flupload, fpathlocal, fpathremote);
+            pft.Completed += p =>
+            {
+                adderrors(p.rErrors);
+                if (p.rErrors == "")
+                {
+                    Common.AddMessage(p.flupload ? "Uploaded" : "Downloaded", p.flupload ? p.fpathremote : p.fpathlocal, p.rrangessent + " ranges sent");
+                }
+
+                if (p.flupload)
+                {
+                    this.BeginInvoke(new Action<string>(this.listfolder), this.fpathfolder);
+                }
+            };
+            pft.Start();
+        }
+
+        private string asktargetfolder(string title, string folder)
+        {
+            using (FormTargetFolder ftf = new FormTargetFolder(title, folder))
+            {
+                return ftf.ShowDialog(this) == DialogResult.OK ? ftf.folder : null;
+            }
+        }
+
+        private void textBoxPath_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Enter)
+            {
+                this.listfolder(this.textBoxPath.Text);
+            }
+        }
+
+        private void buttonUp_Click(object sender, EventArgs e)
+        {
+            string parent = System.IO.Path.GetDirectoryName(this.fpathfolder);
+            if (parent != null)
+            {
+                this.listfolder(parent);
+            }
+        }
+
+        private void openToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (this.listViewFiles.SelectedItems.Count > 0)
+            {
+                ListViewItem lvi = this.listViewFiles.SelectedItems[0];
+                this.open((string)lvi.Tag, lvi.SubItems[1].Text == "Folder");
+            }
+        }
+
+        private void downloadToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            string folder = this.asktargetfolder("Download To (This Computer)", Environment.GetFolderPath(Environment.SpecialFolder.Personal));
+            if (folder != null)
+            {
+                this.download(this.selectedpaths(), folder);
+            }
+        }
+
+        private void uploadToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            using (OpenFileDialog ofd = new OpenFileDialog())
+            {
+                ofd.Multiselect = true;
+                if (ofd.ShowDialog(this) == DialogResult.OK)
+                {
+                    this.upload(ofd.FileNames, this.fpathfolder);
+                }
+            }
+        }
+
+        private void copyToToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            string folder = this.asktargetfolder("Copy To", this.fpathfolder);
+            if (folder != null)
+            {
+                this.fileoperations(PacketFileOperations.FileOperationType.Copy, this.selectedpaths(), folder);
+            }
+        }
+
+        private void moveToToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            string folder = this.asktargetfolder("Move To", this.fpathfolder);
+            if (folder != null)
+            {
+                this.fileoperations(PacketFileOperations.FileOperationType.Move, this.selectedpaths(), folder);
+            }
+        }
+
+        private void deleteToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            this.fileoperations(PacketFileOperations.FileOperationType.Delete, this.selectedpaths(), "");
         }
 
         private void timerRecordings_Tick(object sender, EventArgs e)
@@ -295,6 +602,19 @@ namespace RemoteExplorer
             this.connectToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.remoteHostToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.remoteOptionsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.panelPath = new System.Windows.Forms.Panel();
+            this.buttonUp = new System.Windows.Forms.Button();
+            this.textBoxPath = new System.Windows.Forms.TextBox();
+            this.listViewFiles = new System.Windows.Forms.ListView();
+            this.columnHeaderName = new System.Windows.Forms.ColumnHeader();
+            this.columnHeaderType = new System.Windows.Forms.ColumnHeader();
+            this.contextMenuStripFiles = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.openToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.downloadToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.uploadToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.copyToToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.moveToToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.deleteToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.listViewMessages = new System.Windows.Forms.ListView();
             this.columnHeaderTime = new System.Windows.Forms.ColumnHeader();
             this.columnHeaderMessage = new System.Windows.Forms.ColumnHeader();
@@ -303,6 +623,8 @@ namespace RemoteExplorer
             this.notifyIcon1 = new System.Windows.Forms.NotifyIcon(this.components);
             this.timerRecordings = new System.Windows.Forms.Timer(this.components);
             this.menuStrip1.SuspendLayout();
+            this.panelPath.SuspendLayout();
+            this.contextMenuStripFiles.SuspendLayout();
             this.SuspendLayout();
             // 
             // menuStrip1
@@ -349,6 +671,103 @@ namespace RemoteExplorer
             this.remoteOptionsToolStripMenuItem.Text = "Options...";
             this.remoteOptionsToolStripMenuItem.Click += new System.EventHandler(this.remoteOptionsToolStripMenuItem_Click);
             // 
+            // panelPath
+            // 
+            this.panelPath.Controls.Add(this.textBoxPath);
+            this.panelPath.Controls.Add(this.buttonUp);
+            this.panelPath.Dock = System.Windows.Forms.DockStyle.Top;
+            this.panelPath.Name = "panelPath";
+            this.panelPath.Size = new System.Drawing.Size(632, 23);
+            this.panelPath.TabIndex = 2;
+            // 
+            // buttonUp
+            // 
+            this.buttonUp.Dock = System.Windows.Forms.DockStyle.Left;
+            this.buttonUp.Name = "buttonUp";
+            this.buttonUp.Size = new System.Drawing.Size(40, 23);
+            this.buttonUp.TabIndex = 0;
+            this.buttonUp.Text = "Up";
+            this.buttonUp.Click += new System.EventHandler(this.buttonUp_Click);
+            // 
+            // textBoxPath
+            // 
+            this.textBoxPath.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.textBoxPath.Name = "textBoxPath";
+            this.textBoxPath.TabIndex = 1;
+            this.textBoxPath.KeyDown += new System.Windows.Forms.KeyEventHandler(this.textBoxPath_KeyDown);
+            // 
+            // listViewFiles
+            // 
+            this.listViewFiles.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
+            this.columnHeaderName,
+            this.columnHeaderType});
+            this.listViewFiles.ContextMenuStrip = this.contextMenuStripFiles;
+            this.listViewFiles.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.listViewFiles.FullRowSelect = true;
+            this.listViewFiles.Name = "listViewFiles";
+            this.listViewFiles.SmallImageList = Common.imagelisticons.imagelist;
+            this.listViewFiles.TabIndex = 3;
+            this.listViewFiles.UseCompatibleStateImageBehavior = false;
+            this.listViewFiles.View = System.Windows.Forms.View.Details;
+            this.listViewFiles.DoubleClick += new System.EventHandler(this.openToolStripMenuItem_Click);
+            // 
+            // columnHeaderName
+            // 
+            this.columnHeaderName.Text = "Name";
+            this.columnHeaderName.Width = 360;
+            // 
+            // columnHeaderType
+            // 
+            this.columnHeaderType.Text = "Type";
+            this.columnHeaderType.Width = 100;
+            // 
+            // contextMenuStripFiles
+            // 
+            this.contextMenuStripFiles.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.openToolStripMenuItem,
+            this.downloadToolStripMenuItem,
+            this.uploadToolStripMenuItem,
+            this.copyToToolStripMenuItem,
+            this.moveToToolStripMenuItem,
+            this.deleteToolStripMenuItem});
+            this.contextMenuStripFiles.Name = "contextMenuStripFiles";
+            // 
+            // openToolStripMenuItem
+            // 
+            this.openToolStripMenuItem.Name = "openToolStripMenuItem";
+            this.openToolStripMenuItem.Text = "Open";
+            this.openToolStripMenuItem.Click += new System.EventHandler(this.openToolStripMenuItem_Click);
+            // 
+            // downloadToolStripMenuItem
+            // 
+            this.downloadToolStripMenuItem.Name = "downloadToolStripMenuItem";
+            this.downloadToolStripMenuItem.Text = "Download...";
+            this.downloadToolStripMenuItem.Click += new System.EventHandler(this.downloadToolStripMenuItem_Click);
+            // 
+            // uploadToolStripMenuItem
+            // 
+            this.uploadToolStripMenuItem.Name = "uploadToolStripMenuItem";
+            this.uploadToolStripMenuItem.Text = "Upload...";
+            this.uploadToolStripMenuItem.Click += new System.EventHandler(this.uploadToolStripMenuItem_Click);
+            // 
+            // copyToToolStripMenuItem
+            // 
+            this.copyToToolStripMenuItem.Name = "copyToToolStripMenuItem";
+            this.copyToToolStripMenuItem.Text = "Copy To...";
+            this.copyToToolStripMenuItem.Click += new System.EventHandler(this.copyToToolStripMenuItem_Click);
+            // 
+            // moveToToolStripMenuItem
+            // 
+            this.moveToToolStripMenuItem.Name = "moveToToolStripMenuItem";
+            this.moveToToolStripMenuItem.Text = "Move To...";
+            this.moveToToolStripMenuItem.Click += new System.EventHandler(this.moveToToolStripMenuItem_Click);
+            // 
+            // deleteToolStripMenuItem
+            // 
+            this.deleteToolStripMenuItem.Name = "deleteToolStripMenuItem";
+            this.deleteToolStripMenuItem.Text = "Delete";
+            this.deleteToolStripMenuItem.Click += new System.EventHandler(this.deleteToolStripMenuItem_Click);
+            // 
             // listViewMessages
             // 
             this.listViewMessages.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
@@ -356,11 +775,11 @@ namespace RemoteExplorer
             this.columnHeaderMessage,
             this.columnHeaderDetails,
             this.columnHeaderMore});
-            this.listViewMessages.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.listViewMessages.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.listViewMessages.FullRowSelect = true;
             this.listViewMessages.Location = new System.Drawing.Point(0, 0);
             this.listViewMessages.Name = "listViewMessages";
-            this.listViewMessages.Size = new System.Drawing.Size(632, 372);
+            this.listViewMessages.Size = new System.Drawing.Size(632, 130);
             this.listViewMessages.TabIndex = 0;
             this.listViewMessages.UseCompatibleStateImageBehavior = false;
             this.listViewMessages.View = System.Windows.Forms.View.Details;
@@ -401,14 +820,21 @@ namespace RemoteExplorer
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(632, 372);
+            this.ClientSize = new System.Drawing.Size(632, 472);
+            this.Controls.Add(this.listViewFiles);
             this.Controls.Add(this.listViewMessages);
+            this.Controls.Add(this.panelPath);
             this.Controls.Add(this.menuStrip1);
             this.MainMenuStrip = this.menuStrip1;
             this.Name = "Form1";
             this.Text = "Remote Explorer";
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.Form1_FormClosed);
+            this.Load += new System.EventHandler(this.Form1_Load);
             this.menuStrip1.ResumeLayout(false);
+            this.menuStrip1.PerformLayout();
+            this.panelPath.ResumeLayout(false);
+            this.panelPath.PerformLayout();
+            this.contextMenuStripFiles.ResumeLayout(false);
             this.menuStrip1.PerformLayout();
             this.ResumeLayout(false);
             this.PerformLayout();

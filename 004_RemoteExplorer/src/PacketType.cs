@@ -10,6 +10,8 @@ namespace RemoteExplorer
 		Recordings = 17,
 		StreamingData = 18,
 		Settings = 19,
-		FileOperations = 20
+		FileOperations = 20,
+		Files = 21,
+		FileProperties = 22
 	}
 }
