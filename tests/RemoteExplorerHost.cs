@@ -19,28 +19,42 @@ namespace Tests
         public static PacketManagerCollection client = new PacketManagerCollection();
         public static PacketManager pm;
 
-        static Host()
-        {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
-            // the settings of this folder, whenever Common was first touched
-            Common.settings = new Settings();
-            Common.settings.Port = freeport();
-            Common.settings.RecordingsFolder = Path.Combine(folder, "Recordings");
-            ManualResetEvent mreshown = new ManualResetEvent(false);
-            Thread t = new Thread(() =>
-            {
-                form = new Form1();
-                form.Shown += (s, e) => mreshown.Set();
-                Application.Run(form);
-            });
-            t.SetApartmentState(ApartmentState.STA);
-            t.IsBackground = true;
-            t.Start();
-            mreshown.WaitOne(30000);
-            pm = connect("user", "password");
-        }
+        static readonly object lockinit = new object();
+        static bool flstarted = false;
 
-        public static void init() { }
+        // starts the program once; not in a static constructor, since the window's thread must not
+        // wait for this class to be initialised
+        public static void init()
+        {
+            lock (lockinit)
+            {
+                if (flstarted)
+                    return;
+                flstarted = true;
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
+                // the settings of this folder, whenever Common was first touched
+                Common.settings = new Settings();
+                Common.settings.Port = freeport();
+                Common.settings.RecordingsFolder = Path.Combine(folder, "Recordings");
+                string empty = Path.Combine(folder, "empty");
+                Directory.CreateDirectory(empty);
+                ManualResetEvent mreshown = new ManualResetEvent(false);
+                Form1 f = null;
+                Thread t = new Thread(() =>
+                {
+                    f = new Form1();
+                    f.fpathfolder = empty;
+                    f.Shown += (s, e) => mreshown.Set();
+                    Application.Run(f);
+                });
+                t.SetApartmentState(ApartmentState.STA);
+                t.IsBackground = true;
+                t.Start();
+                Assert.True(mreshown.WaitOne(30000));
+                form = f;
+                pm = connect("user", "password");
+            }
+        }
 
         // a free port whose next port is free too
         public static int freeport()

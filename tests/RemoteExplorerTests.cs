@@ -218,6 +218,7 @@ namespace Tests
         public void DueRecordingsAreRecordedTunedStoppedAndDeleted()
         {
             Host.init();
+            Common.settings.RecordingsFolder = Path.Combine(Host.folder, "Recordings" + Guid.NewGuid().ToString("N"));
             Graph.getcapturedevices(out string[] video, out string[] audio);
             Settings.ScheduledRecording once = at("Now", DateTime.Now.AddSeconds(-57), 1);
             once.name = "once";
@@ -253,7 +254,10 @@ namespace Tests
             pr = Host.run(new PacketRecordings { qoperation = PacketRecordings.Operation.Delete, qrecording = oncefile });
             Assert.Equal(dailyfile, pr.rrecordings.Single().name);
             lock (Common.settings)
-                Common.settings.ScheduledRecordings.Clear();
+            {
+                Common.settings.ScheduledRecordings.Remove(once);
+                Common.settings.ScheduledRecordings.Remove(daily);
+            }
         }
     }
 }

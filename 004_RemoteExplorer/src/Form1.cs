@@ -28,6 +28,9 @@ namespace RemoteExplorer
         private ToolStripMenuItem connectToolStripMenuItem;
         private ToolStripMenuItem remoteHostToolStripMenuItem;
         private ToolStripMenuItem remoteOptionsToolStripMenuItem;
+        private ToolStripMenuItem captureDevicesToolStripMenuItem;
+        private ToolStripMenuItem recordingsToolStripMenuItem;
+        private ToolStripMenuItem processesToolStripMenuItem;
         private Panel panelPath;
         private Button buttonUp;
         private TextBox textBoxPath;
@@ -116,6 +119,8 @@ namespace RemoteExplorer
                     return new PacketFiles();
                 case PacketType.FileProperties:
                     return new PacketFileProperties();
+                case PacketType.CaptureDevices:
+                    return new PacketCaptureDevices();
             }
             return null;
         }
@@ -260,15 +265,46 @@ namespace RemoteExplorer
             }
         }
 
-        private void remoteOptionsToolStripMenuItem_Click(object sender, EventArgs e)
+        private bool checkremote()
         {
             if (this.pmremote == null)
             {
                 Common.AddMessage("Error", "Not connected to a remote host");
-                return;
             }
 
-            new FormOptions(this.pmremote, 0, null).Show(this);
+            return this.pmremote != null;
+        }
+
+        private void remoteOptionsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (this.checkremote())
+            {
+                new FormOptions(this.pmremote, 0, null).Show(this);
+            }
+        }
+
+        private void captureDevicesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (this.checkremote())
+            {
+                new FormCaptureDevices(this.pmremote).Show(this);
+            }
+        }
+
+        private void recordingsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (this.checkremote())
+            {
+                new FormRecordings(this.pmremote).Show(this);
+            }
+        }
+
+        private void processesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (this.checkremote())
+            {
+                new FormProcesses(this.pmremote).Show(this);
+            }
         }
 
         private void Form1_Load(object sender, EventArgs e)
@@ -602,6 +638,9 @@ namespace RemoteExplorer
             this.connectToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.remoteHostToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.remoteOptionsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.captureDevicesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.recordingsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.processesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.panelPath = new System.Windows.Forms.Panel();
             this.buttonUp = new System.Windows.Forms.Button();
             this.textBoxPath = new System.Windows.Forms.TextBox();
@@ -661,7 +700,10 @@ namespace RemoteExplorer
             // remoteHostToolStripMenuItem
             // 
             this.remoteHostToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.remoteOptionsToolStripMenuItem});
+            this.remoteOptionsToolStripMenuItem,
+            this.captureDevicesToolStripMenuItem,
+            this.recordingsToolStripMenuItem,
+            this.processesToolStripMenuItem});
             this.remoteHostToolStripMenuItem.Name = "remoteHostToolStripMenuItem";
             this.remoteHostToolStripMenuItem.Text = "Remote Host";
             // 
@@ -670,6 +712,24 @@ namespace RemoteExplorer
             this.remoteOptionsToolStripMenuItem.Name = "remoteOptionsToolStripMenuItem";
             this.remoteOptionsToolStripMenuItem.Text = "Options...";
             this.remoteOptionsToolStripMenuItem.Click += new System.EventHandler(this.remoteOptionsToolStripMenuItem_Click);
+            // 
+            // captureDevicesToolStripMenuItem
+            // 
+            this.captureDevicesToolStripMenuItem.Name = "captureDevicesToolStripMenuItem";
+            this.captureDevicesToolStripMenuItem.Text = "Capture Devices...";
+            this.captureDevicesToolStripMenuItem.Click += new System.EventHandler(this.captureDevicesToolStripMenuItem_Click);
+            // 
+            // recordingsToolStripMenuItem
+            // 
+            this.recordingsToolStripMenuItem.Name = "recordingsToolStripMenuItem";
+            this.recordingsToolStripMenuItem.Text = "Recordings...";
+            this.recordingsToolStripMenuItem.Click += new System.EventHandler(this.recordingsToolStripMenuItem_Click);
+            // 
+            // processesToolStripMenuItem
+            // 
+            this.processesToolStripMenuItem.Name = "processesToolStripMenuItem";
+            this.processesToolStripMenuItem.Text = "Processes...";
+            this.processesToolStripMenuItem.Click += new System.EventHandler(this.processesToolStripMenuItem_Click);
             // 
             // panelPath
             // 

@@ -12,6 +12,7 @@ namespace RemoteExplorer
 		Settings = 19,
 		FileOperations = 20,
 		Files = 21,
-		FileProperties = 22
+		FileProperties = 22,
+		CaptureDevices = 23
 	}
 }

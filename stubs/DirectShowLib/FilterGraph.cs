@@ -253,26 +253,29 @@ namespace DirectShowLib
             StandInFilter[] ff;
             lock (filters)
                 ff = filters.ToArray();
-            threadrun = new Thread(() => run(ff));
+            // the writers' files are made as the graph starts
+            Dictionary<WMAsfWriter, FileStream> doutputs = new Dictionary<WMAsfWriter, FileStream>();
+            try
+            {
+                foreach (WMAsfWriter writer in ff.OfType<WMAsfWriter>())
+                    doutputs.Add(writer, new FileStream(writer.fpath, FileMode.Create, FileAccess.Write, FileShare.ReadWrite));
+            }
+            catch (Exception)
+            {
+                foreach (FileStream fs in doutputs.Values)
+                    fs.Close();
+                return HR.E_FAIL;
+            }
+            threadrun = new Thread(() => run(ff, doutputs));
             threadrun.IsBackground = true;
             threadrun.Start();
             return HR.S_OK;
         }
-        void run(StandInFilter[] ff)
+        void run(StandInFilter[] ff, Dictionary<WMAsfWriter, FileStream> doutputs)
         {
-            foreach (WMAsfWriter writer in ff.OfType<WMAsfWriter>())
+            foreach (WMAsfWriter writer in doutputs.Keys)
             {
-                FileStream fsout;
-                try
-                {
-                    fsout = new FileStream(writer.fpath, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
-                }
-                catch
-                {
-                    postevent(EventCode.ErrorAbort);
-                    return;
-                }
-                using (fsout)
+                using (FileStream fsout = doutputs[writer])
                     foreach (FileSource source in writer.upstream().OfType<FileSource>())
                         using (FileStream fsin = new FileStream(source.fpath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                         {

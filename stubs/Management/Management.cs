@@ -33,6 +33,7 @@ namespace System.Management
     public class ManagementObject : ManagementBaseObject
     {
         readonly string procfolder;
+        readonly string uid;
 
         internal ManagementObject(string procfolder)
         {
@@ -52,6 +53,8 @@ namespace System.Management
             long btime = long.Parse(File.ReadAllLines("/proc/stat").First(l => l.StartsWith("btime ")).Substring(6));
             DateTime start = DateTimeOffset.FromUnixTimeSeconds(btime).LocalDateTime.AddSeconds(double.Parse(f[19]) / tickspersecond);
             properties["CreationDate"] = ManagementDateTimeConverter.ToDmtfDateTime(start);
+            // read now: the process may end before its owner is asked for
+            uid = File.ReadAllLines(Path.Combine(procfolder, "status")).First(l => l.StartsWith("Uid:")).Substring(4).Trim().Split('\t')[0];
         }
 
         // a number of kB from /proc/<pid>/status; 0 when the process has none
@@ -66,7 +69,6 @@ namespace System.Management
             if (methodName != "GetOwner")
                 throw new ManagementException("Method not found: " + methodName);
             ManagementBaseObject owner = new ManagementBaseObject();
-            string uid = File.ReadAllLines(Path.Combine(procfolder, "status")).First(l => l.StartsWith("Uid:")).Substring(4).Trim().Split('\t')[0];
             string user = File.ReadAllLines("/etc/passwd").Select(l => l.Split(':')).Where(p => p.Length > 2 && p[2] == uid).Select(p => p[0]).FirstOrDefault();
             owner.properties["User"] = user;
             return owner;
