@@ -25,9 +25,11 @@ namespace Tests
 
         static FormOptions openoptions(string menuhandler)
         {
+            Func<FormOptions[]> open = () => (FormOptions[])Host.form.Invoke(new Func<FormOptions[]>(() => Application.OpenForms.OfType<FormOptions>().ToArray()));
+            FormOptions[] before = open();
             click(menuhandler);
             FormOptions fo = null;
-            Assert.True(Wait.Until(() => (fo = (FormOptions)Host.form.Invoke(new Func<FormOptions>(() => Application.OpenForms.OfType<FormOptions>().FirstOrDefault()))) != null));
+            Assert.True(Wait.Until(() => (fo = open().Except(before).FirstOrDefault()) != null));
             return fo;
         }
 

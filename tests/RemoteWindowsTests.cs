@@ -60,6 +60,8 @@ namespace Tests
             FormCaptureDevices fcd = open<FormCaptureDevices>("captureDevicesToolStripMenuItem_Click");
             ListBox video = field<ListBox>(fcd, "listBoxVideo"), audio = field<ListBox>(fcd, "listBoxAudio");
             Assert.True(Wait.Until(() => (int)fcd.Invoke(new Func<int>(() => video.Items.Count + audio.Items.Count)) == 2));
+            Func<FormOptions[]> options = () => (FormOptions[])Host.form.Invoke(new Func<FormOptions[]>(() => Application.OpenForms.OfType<FormOptions>().ToArray()));
+            FormOptions[] before = options();
             fcd.Invoke(new Action(() =>
             {
                 video.SelectedIndex = 0;
@@ -67,7 +69,7 @@ namespace Tests
                 field<Button>(fcd, "buttonRecord").PerformClick();
             }));
             FormOptions fo = null;
-            Assert.True(Wait.Until(() => (fo = (FormOptions)Host.form.Invoke(new Func<FormOptions>(() => Application.OpenForms.OfType<FormOptions>().FirstOrDefault()))) != null));
+            Assert.True(Wait.Until(() => (fo = options().Except(before).FirstOrDefault()) != null));
             DataTable recordings = field<DataTable>(fo, "dataTableRecordings");
             Guid id = Guid.Empty;
             Assert.True(Wait.Until(() => (bool)fo.Invoke(new Func<bool>(() => recordings.Rows.Count > 0))));

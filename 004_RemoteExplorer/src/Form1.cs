@@ -17,8 +17,9 @@ namespace RemoteExplorer
         public PacketManagerCollection pmc = new PacketManagerCollection();
         // the connected remote host; null: this computer
         public PacketManager pmremote = null;
-        // the folder listed in the folder view
+        // the folder listed in the folder view, and its listing
         public string fpathfolder = "/";
+        private Files files = null;
         private WebServer.WebServer webserver = new WebServer.WebServer();
 
         private IContainer components;
@@ -121,6 +122,8 @@ namespace RemoteExplorer
                     return new PacketFileProperties();
                 case PacketType.CaptureDevices:
                     return new PacketCaptureDevices();
+                case PacketType.StreamingSource:
+                    return new PacketStreamingSource();
             }
             return null;
         }
@@ -372,6 +375,7 @@ namespace RemoteExplorer
 
         private void showfiles(Files files)
         {
+            this.files = files;
             this.fpathfolder = files.folders[0].fpath;
             this.textBoxPath.Text = this.fpathfolder;
             this.listViewFiles.BeginUpdate();
@@ -403,18 +407,66 @@ namespace RemoteExplorer
         }
 
         /// <summary>
-        /// Opens a folder (lists it) or an image (shows it).
+        /// Opens a folder (lists it), an image (shows it) or, on a remote host, a media file (plays it).
         /// </summary>
         public void open(string fpath, bool flfolder)
         {
+            string extension = System.IO.Path.GetExtension(fpath).ToLower();
+            Settings.MediaType mt = Common.settings.MediaTypes.FirstOrDefault(m => m.extension == extension);
             if (flfolder)
             {
                 this.listfolder(fpath);
             }
-            else if (Common.settings.ExtensionsImage.Contains(System.IO.Path.GetExtension(fpath).ToLower()))
+            else if (Common.settings.ExtensionsImage.Contains(extension))
             {
                 this.openimage(fpath);
             }
+            else if (mt != null && this.pmremote != null)
+            {
+                this.play(fpath, mt.flvideo);
+            }
+        }
+
+        /// <summary>
+        /// Asks the host to stream one of the listed files and opens its address in the player.
+        /// </summary>
+        private void play(string fpath, bool flvideo)
+        {
+            PacketStreamingSource p = new PacketStreamingSource();
+            p.qfilesID = this.files.ID;
+            p.qix = Enumerable.Range(0, this.files.files.Length).First(i => this.files.getfpathbyix(i) == fpath);
+            p.qprofile = Common.settings.RemoteStreamingAudio.ToString();
+            if (flvideo && Common.settings.RemoteStreamingVideo != Settings.VideoSetting.VA)
+            {
+                p.qprofile = Common.settings.RemoteStreamingVideo.ToString();
+            }
+
+            PacketManager pm = this.pmremote;
+            p.Replied += x =>
+            {
+                if (p.rErrors != "")
+                {
+                    adderrors(p.rErrors);
+                    return;
+                }
+
+                lock (WebOperationRemoteExplorer.dpacketmanagers)
+                {
+                    WebOperationRemoteExplorer.dpacketmanagers[p.rID] = pm;
+                }
+
+                string url = "http://127.0.0.1:" + (Common.settings.Port + 1) + "/stream?ID=" + p.rID;
+                Common.AddMessage("Play", url);
+                try
+                {
+                    System.Diagnostics.Process.Start(url);
+                }
+                catch (Exception ex)
+                {
+                    Common.AddMessage("Error", "No player for the stream", ex.Message);
+                }
+            };
+            pm.SendPacketQuery(p);
         }
 
         private void openimage(string fpath)

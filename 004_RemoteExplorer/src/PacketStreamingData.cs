@@ -97,8 +97,7 @@ namespace RemoteExplorer
                 if (n < b.Length)
                 {
                     fsreading.Position = pos;
-                    ms.Close();
-                    return null;
+                    break;
                 }
 
                 asffile.fixpresentationtimes(b);
@@ -111,6 +110,11 @@ namespace RemoteExplorer
             }
             byte[] bs = ms.ToArray();
             ms.Close();
+            if (bs.Length == 0)
+            {
+                Thread.Sleep(10);
+                return null;
+            }
 
             return MakeMessage(false, bs, false);
         }
@@ -138,6 +142,7 @@ namespace RemoteExplorer
             }
 
             fswriting.Write(msg.data, 18, msg.data.Length - 18);
+            fswriting.Flush();
             
             if (!bw.IsBusy)
                 bw.RunWorkerAsync();

@@ -13,6 +13,7 @@ namespace RemoteExplorer
 		FileOperations = 20,
 		Files = 21,
 		FileProperties = 22,
-		CaptureDevices = 23
+		CaptureDevices = 23,
+		StreamingSource = 24
 	}
 }
