@@ -21,8 +21,6 @@ namespace RemoteExplorer
 		// the recordings made, by ID and start, so that each is recorded once
 		HashSet<string> hsrecorded = new HashSet<string>();
 
-		static readonly string[] days = { "Sunday", "Monday", "Tuesday", "Wednesday", "Thursday", "Friday", "Saturday" };
-
 		// whether the date of a scheduled recording falls on the day of dt
 		static bool isday(string date, DateTime dt)
 		{
@@ -33,7 +31,7 @@ namespace RemoteExplorer
 			if (date == "Every Weekend")
 				return dt.DayOfWeek == DayOfWeek.Saturday || dt.DayOfWeek == DayOfWeek.Sunday;
 			if (date.StartsWith("Every "))
-				return date == "Every " + days[(int)dt.DayOfWeek];
+				return date == "Every " + dt.DayOfWeek;
 			DateTime d;
 			return DateTime.TryParse(date, out d) && d.Date == dt.Date;
 		}

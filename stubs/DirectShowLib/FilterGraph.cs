@@ -147,7 +147,7 @@ namespace DirectShowLib
     }
 
     // A file's source: it makes an output pin for each link, as a splitter makes one a stream.
-    class FileSource : StandInFilter, IFileSourceFilter
+    class FileSource : StandInFilter
     {
         internal string fpath;
 
@@ -160,11 +160,6 @@ namespace DirectShowLib
             if (category != Guid.Empty)
                 return null;
             return base.freeoutput(category, type) ?? addpin(PinDirection.Output, "Output " + (pins.Count + 1), Guid.Empty, Guid.Empty);
-        }
-        public int Load(string pszFileName, AMMediaType pmt)
-        {
-            fpath = pszFileName;
-            return HR.S_OK;
         }
     }
 

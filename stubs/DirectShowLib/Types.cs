@@ -103,7 +103,7 @@ namespace DirectShowLib
     }
 
     public enum PinDirection { Input = 0, Output = 1 }
-    public enum EventCode { Complete = 0x01, UserAbort = 0x02, ErrorAbort = 0x03 }
+    public enum EventCode { Complete = 0x01 }
     [Flags]
     public enum AMSeekingSeekingFlags { NoPositioning = 0, AbsolutePositioning = 1 }
     public enum AMTunerSubChannel { NoTune = -2, Default = -1 }
