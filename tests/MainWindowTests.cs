@@ -83,6 +83,43 @@ namespace Tests
             Assert.EndsWith("\" minimize", (string)run.GetValue("RemoteExplorer"));
         }
 
+        // as a user types: the grid's last row, cell by cell, through its editing control
+        static void type(DataGridView dgv, params string[] texts)
+        {
+            int row = dgv.Rows.Count - 1;
+            for (int c = 0; c < texts.Length; c++)
+            {
+                dgv.CurrentCell = dgv.Rows[row].Cells[c];
+                Assert.True(dgv.BeginEdit(true));
+                dgv.EditingControl.Text = texts[c];
+                Assert.True(dgv.EndEdit());
+            }
+        }
+
+        [Fact]
+        public void UsersTypedIntoTheGridAreSaved()
+        {
+            Host.init();
+            FormOptions fo = openoptions("optionsToolStripMenuItem_Click");
+            DataGridView users = field<DataGridView>(fo, "dataGridViewUsers");
+            fo.Invoke(new Action(() =>
+            {
+                field<TabControl>(fo, "tabControl1").SelectedTab = field<TabPage>(fo, "tabPageUsers");
+                type(users, "alice", "secret");
+                type(users, "carol", "pw2");
+                // an edit left empty, as Mono commits it, is no user
+                type(users, "");
+                users.CurrentCell = users.Rows[0].Cells[0];
+                field<Button>(fo, "buttonSave").PerformClick();
+            }));
+            Assert.True(Wait.Until(() => !fo.Visible));
+
+            Settings loaded = new Settings();
+            Assert.NotNull(loaded.users.finduser("alice", "secret"));
+            Assert.NotNull(loaded.users.finduser("carol", "pw2"));
+            Assert.DoesNotContain(loaded.users, u => u.name == "");
+        }
+
         [Fact]
         public void OptionsOfTheRemoteHostAreReadAndSavedBack()
         {

@@ -72,10 +72,11 @@ namespace Tests
             Assert.True(Wait.Until(() => (fo = options().Except(before).FirstOrDefault()) != null));
             DataTable recordings = field<DataTable>(fo, "dataTableRecordings");
             Guid id = Guid.Empty;
-            Assert.True(Wait.Until(() => (bool)fo.Invoke(new Func<bool>(() => recordings.Rows.Count > 0))));
+            Assert.True(Wait.Until(() => (bool)fo.Invoke(new Func<bool>(() => recordings.Rows.Count > 1))));
             fo.Invoke(new Action(() =>
             {
-                DataRow dr = recordings.Rows[recordings.Rows.Count - 1];
+                // the prefilled row, before the empty row where a new one is typed
+                DataRow dr = recordings.Rows[recordings.Rows.Count - 2];
                 Assert.Equal(new object[] { "Stand-in Video Capture", "Stand-in Audio Capture", "Now" }, new[] { dr["Video Device"], dr["Audio Device"], dr["Date"] });
                 dr["Name"] = "news";
                 dr["Channel"] = "5";

@@ -161,6 +161,14 @@ namespace RemoteExplorer
             this.TagOptions = TagOptions;
             this.DLoadPacket = this.loadpacket;
 
+            // Mono's DataGridView loses rows typed into its own new row, so each table keeps an
+            // empty last row instead, and editing it adds the next one.
+            foreach (DataGridView dgv in this.grids())
+            {
+                dgv.AllowUserToAddRows = false;
+                dgv.CellEndEdit += this.grid_CellEndEdit;
+            }
+
             // With no packet manager every tab is filled at once from the local settings. In
             // remote mode the tabs load later, when the server's reply arrives.
             if (pm == null)
@@ -284,6 +292,7 @@ namespace RemoteExplorer
             this.loadscheduledrecordings(Common.settings.ScheduledRecordings.ToArray());
 
             this.checkTag();
+            this.addemptyrows();
 
             this.tabControl1.SelectedIndex = this.ixtabpage;
         }
@@ -334,6 +343,7 @@ namespace RemoteExplorer
             this.dtnow = ps.rdtnow;
 
             this.checkTag();
+            this.addemptyrows();
 
             this.tabControl1.SelectedIndex = this.ixtabpage;
         }
@@ -750,6 +760,61 @@ namespace RemoteExplorer
             return m.ToArray();
         }
 
+        private DataGridView[] grids()
+        {
+            return new DataGridView[] { this.dataGridViewRemoteHosts, this.dataGridViewUsers, this.dataGridView1, this.dataGridViewChannels, this.dataGridViewRecordings };
+        }
+
+        /// <summary>
+        /// A row that shows nothing is empty. Mono's grid commits a cell left unchanged as an empty
+        /// string, and a check box clicked on and off leaves false.
+        /// </summary>
+        private static bool isempty(DataRow dr)
+        {
+            return dr.ItemArray.All(x => x == DBNull.Value || x.Equals("") || x.Equals(false));
+        }
+
+        /// <summary>
+        /// Gives each table an empty last row, where a new row is typed.
+        /// </summary>
+        private void addemptyrows()
+        {
+            foreach (DataGridView dgv in this.grids())
+            {
+                DataTable dt = this.dataSetSettings.Tables[dgv.DataMember];
+                if (dt.Rows.Count == 0 || !FormOptions.isempty(dt.Rows[dt.Rows.Count - 1]))
+                {
+                    dt.Rows.Add();
+                }
+            }
+        }
+
+        private void grid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+        {
+            this.addemptyrows();
+        }
+
+        /// <summary>
+        /// Commits the grids' edits and drops the empty rows before the tables are saved.
+        /// </summary>
+        private void endedits()
+        {
+            foreach (DataGridView dgv in this.grids())
+            {
+                dgv.EndEdit();
+                this.BindingContext[dgv.DataSource, dgv.DataMember].EndCurrentEdit();
+
+                DataTable dt = this.dataSetSettings.Tables[dgv.DataMember];
+                for (int i = dt.Rows.Count - 1; i >= 0; i--)
+                {
+                    if (FormOptions.isempty(dt.Rows[i]))
+                    {
+                        dt.Rows[i].Delete();
+                    }
+                }
+            }
+        }
+
         private void radioButtonCustom_CheckedChanged(object sender, EventArgs e)
         {
             this.textBoxMaxWidth.Enabled = this.radioButtonCustom.Checked;
@@ -764,6 +829,8 @@ namespace RemoteExplorer
             {
                 return;
             }
+
+            this.endedits();
 
             if (this.pm == null)
             {
