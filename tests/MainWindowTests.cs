@@ -105,7 +105,10 @@ namespace Tests
             fo.Invoke(new Action(() =>
             {
                 field<TabControl>(fo, "tabControl1").SelectedTab = field<TabPage>(fo, "tabPageUsers");
+                int alice = users.Rows.Count - 1;
                 type(users, "alice", "secret");
+                // the password is shown as one bullet per character
+                Assert.Equal("••••••", users.Rows[alice].Cells[1].FormattedValue);
                 type(users, "carol", "pw2");
                 // an edit left empty, as Mono commits it, is no user
                 type(users, "");

@@ -1731,6 +1731,7 @@ namespace RemoteExplorer
             this.dataGridViewUsers.Name = "dataGridViewUsers";
             this.dataGridViewUsers.Size = new System.Drawing.Size(599, 268);
             this.dataGridViewUsers.TabIndex = 1;
+            this.dataGridViewUsers.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.dataGridViewUsers_CellFormatting);
             // 
             // nameDataGridViewTextBoxColumn1
             // 
