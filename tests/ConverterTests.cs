@@ -41,6 +41,7 @@ namespace Tests
             object source = g.addsourcefromfile(input);
             Graph.ASFWriterInfo writer = g.addasfwriter(writeprofile(folder, audio, video), output);
             g.connectfilters(source, writer.asfwriter);
+            g.reconnectfilter(source);
             g.run();
             Assert.Equal(1, g.waitforcompletion());
             Assert.Equal(1, g.getmediacode().code);

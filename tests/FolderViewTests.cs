@@ -157,6 +157,9 @@ namespace Tests
             Assert.Equal(new DateTime(2019, 1, 1), File.GetLastWriteTime(remote));
 
             Assert.Contains("File does not exists", transfer(false, local, remote + ".none").rErrors);
+            // a range the host can't read comes back as an error
+            PacketFileTransfer past = Host.run(new PacketFileTransfer { qfpath = remote, qranges = new[] { new FileRange(0, 9), new FileRange(500000, 500009), new FileRange(10, 19) } });
+            Assert.StartsWith(remote + "\t", past.rErrors);
         }
 
         [Fact]

@@ -55,10 +55,23 @@ namespace Tests
         }
     }
 
+    // a query of PacketEcho's type whose length is missing
+    class PacketEchoHalf : PacketEcho
+    {
+        protected override void Write(PacketBinaryWriter pbw, bool flquery) { pbw.Write(qtext); }
+    }
+
     class PacketTick : PacketBaseSeries
     {
         public override byte GetPacketType() { return 201; }
-        protected override void MakeResponse() { }
+        protected override void MakeResponse() { PacketEcho.mrehold.WaitOne(); }
+    }
+
+    // a stream that hands out a few bytes a read, as a network stream may
+    class TrickleStream : MemoryStream
+    {
+        public TrickleStream(byte[] buf) : base(buf) { }
+        public override int Read(byte[] buffer, int offset, int count) { return base.Read(buffer, offset, Math.Min(count, 5)); }
     }
 
     // A listening PacketManagerCollection with one user, and a client collection connected to it.
@@ -137,6 +150,39 @@ namespace Tests
         }
 
         [Fact]
+        public void FailedPacketsAreCancelledAndTheirErrorsReported()
+        {
+            using (Peers peers = new Peers())
+            {
+                Assert.True(peers.connect("secret"));
+                string servererror = null, clienterror = null;
+                peers.server.Error += (pm, error) => servererror = error;
+                peers.client.Error += (pm, error) => clienterror = error;
+
+                // the host fails to make the response: nothing is replied as if it were made
+                PacketEcho p = new PacketEcho { qtext = "", qlength = 5 };
+                bool flreplied = false;
+                p.Replied += p1 => flreplied = true;
+                peers.pmclient.SendPacketQuery(p);
+                Assert.True(Wait.Until(() => p.IsCancelled() && servererror != null));
+                Assert.True(peers.lastecho.IsCancelled());
+                Assert.False(flreplied);
+
+                // the host can't read the query
+                servererror = null;
+                peers.pmclient.SendPacketQuery(new PacketEchoHalf { qtext = "half" });
+                Assert.True(Wait.Until(() => servererror != null && peers.lastecho.qtext == "half"));
+                Assert.True(peers.lastecho.IsCancelled());
+
+                // a query that can't be written
+                p = new PacketEcho { qtext = null };
+                peers.pmclient.SendPacketQuery(p);
+                Assert.True(Wait.Until(() => p.IsCancelled() && clienterror != null));
+                Assert.False(p.NeedsWriting());
+            }
+        }
+
+        [Fact]
         public void CancelledQueryIsNeverReplied()
         {
             using (Peers peers = new Peers())
@@ -189,7 +235,42 @@ namespace Tests
                 Thread.Sleep(300);
                 Assert.Equal(atcancel, received);
                 ts.Stop();
+
+                // every packet of a series in flight is cancelled with it
+                PacketEcho.mrehold.Reset();
+                Guid seriesID2 = Guid.NewGuid();
+                PacketTick[] ticks = Enumerable.Range(0, 3).Select(i => new PacketTick { seriesID = seriesID2 }).ToArray();
+                foreach (PacketTick t in ticks)
+                    peers.pmclient.SendPacketQuery(t);
+                Thread.Sleep(300);
+                peers.pmclient.CancelSeries(seriesID2);
+                PacketEcho.mrehold.Set();
+                Assert.All(ticks, t => Assert.True(t.IsCancelled()));
             }
+        }
+
+        [Fact]
+        public void SeriesDeliversEveryPacketAddedFromSeveralThreads()
+        {
+            Series series = new Series(Guid.NewGuid());
+            int received = 0;
+            Exception error = null;
+            series.PacketReceived += pbs => Interlocked.Increment(ref received);
+            Thread[] threads = Enumerable.Range(0, 4).Select(i => new Thread(() =>
+            {
+                try
+                {
+                    for (int j = 0; j < 2000; j++)
+                        series.AddPacket(new PacketTick());
+                }
+                catch (Exception e) { error = e; }
+            })).ToArray();
+            foreach (Thread t in threads)
+                t.Start();
+            foreach (Thread t in threads)
+                t.Join();
+            Assert.Null(error);
+            Assert.True(Wait.Until(() => received == 8000, 5));
         }
     }
 
@@ -254,6 +335,24 @@ namespace Tests
             Assert.Equal(2, loaded.Count);
             Assert.Equal("bob", loaded.finduser("bob", "two").name);
             Assert.Null(loaded.finduser("bob", "one"));
+        }
+
+        [Fact]
+        public void GuidsAndChecksumsAreReadWhole()
+        {
+            Guid id = Guid.NewGuid();
+            CheckSums.MD5 md5 = CheckSums.getMD5(new byte[] { 1, 2, 3 }, 0, 3);
+            MemoryStream ms = new MemoryStream();
+            PacketBinaryWriter pbw = new PacketBinaryWriter(ms);
+            pbw.Write(id);
+            pbw.Write(md5);
+            pbw.Write(7);
+            PacketBinaryReader pbr = new PacketBinaryReader(new TrickleStream(ms.ToArray()));
+            Assert.Equal(id, pbr.ReadGuid());
+            Assert.Equal(md5.convert(), pbr.ReadMD5().convert());
+            Assert.Equal(7, pbr.ReadInt32());
+            // a Guid cut short is an error, not a Guid
+            Assert.ThrowsAny<Exception>(() => new PacketBinaryReader(new MemoryStream(new byte[5])).ReadGuid());
         }
 
         [Fact]

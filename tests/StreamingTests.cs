@@ -123,8 +123,35 @@ namespace Tests
                 Assert.InRange(asf.getpacketsendtime(packet) - asf.sendtimefirst, 1500u, 2500u);
                 Assert.Equal(0, asf.findpacketforseconds(0));
             }
-            // a file that is not yet an ASF file
+            // packets sent less than a millisecond apart, and a single packet
             string f = Path.GetTempFileName();
+            byte[] data = File.ReadAllBytes(clip);
+            byte[] two = data.Take(809).Concat(data.Skip(809 + 3200).Take(6400)).ToArray();
+            two[809 + 3200 + 6] = 47;
+            File.WriteAllBytes(f, two);
+            using (FileStream fs = File.OpenRead(f))
+                Assert.Equal(1, new ASFfile(fs).findpacketforseconds(0.0005));
+            File.WriteAllBytes(f, two.Take(809 + 3200).ToArray());
+            using (FileStream fs = File.OpenRead(f))
+                Assert.Equal(0, new ASFfile(fs).findpacketforseconds(2.0));
+
+            // a packet of two payloads, the first compressed: the second's time is moved to 5 s
+            byte[] payloads = new byte[44];
+            payloads[3] = 0x01;
+            payloads[4] = 0x5d;
+            payloads[11] = 0x82;
+            payloads[12] = 0x81;
+            payloads[18] = 1;
+            payloads[20] = 3;
+            payloads[25] = 0x82;
+            payloads[31] = 8;
+            BitConverter.GetBytes(7000).CopyTo(payloads, 36);
+            payloads[40] = 2;
+            using (FileStream fs = File.OpenRead(clip))
+                new ASFfile(fs).fixpresentationtimes(payloads);
+            Assert.Equal(5000, BitConverter.ToInt32(payloads, 36));
+
+            // a file that is not yet an ASF file
             File.WriteAllBytes(f, new byte[20]);
             using (FileStream fs = File.OpenRead(f))
                 Assert.False(new ASFfile(fs).flsuccess);

@@ -91,6 +91,12 @@ namespace Tests
                 Assert.Equal("HTTP/1.1 302 Found\r\nLocation: /there\r\nSet-Cookie: a=b; expires=Wed, 02 Jan 2030 03:04:05 GMT\r\n\r\n", response);
                 Assert.Empty(WebOperationEcho.lasthp.Parameters);
 
+                // a form whose content type names its charset, with a field posted twice
+                body = "text=a&text=b";
+                response = request(port, "POST /echo?name=n HTTP/1.1\r\nCookie: session=s\r\nContent-Type: application/x-www-form-urlencoded; charset=UTF-8\r\n" +
+                    "Content-Length: " + body.Length + "\r\n\r\n" + body);
+                Assert.Contains("n|s|a,b", response);
+
                 Assert.Equal("HTTP/1.1 400 Bad Request\r\n", request(port, "GET /other HTTP/1.1\r\n\r\n"));
                 Assert.Null(error);
 

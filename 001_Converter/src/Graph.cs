@@ -119,13 +119,14 @@ namespace Converter
 		public static long getfileduration(string fpath)
 		{
 			IGraphBuilder graphbuilder=(IGraphBuilder)new FilterGraph();
-			graphbuilder.RenderFile(fpath,null);
+			int hr=graphbuilder.RenderFile(fpath,null);
 			// GetDuration is read after RenderFile has built the whole graph; the temporary graph
 			// is released before returning.
 			IMediaSeeking mediaseeking=(IMediaSeeking)graphbuilder;//can't remove, has to be downcasted to release
 			long d=0;
-			mediaseeking.GetDuration(out d);
+			if(hr>=0) hr=mediaseeking.GetDuration(out d);
 			releaseobjects(mediaseeking,graphbuilder);
+			Marshal.ThrowExceptionForHR(hr);
 			return d;
 		}
 
@@ -370,7 +371,7 @@ namespace Converter
 			for(int i=0;i<isink;i++)
 			{
 				IWMWriterSink sink;
-				writeradvanced.GetSink(i,out sink);
+				writeradvanced.GetSink(0,out sink);
 				writeradvanced.RemoveSink(sink);
 			}
 
@@ -620,13 +621,14 @@ namespace Converter
 				{
 					IBaseFilter foutputfilter=null;
 					sw.WriteLine(String.Format("  Pin: {0}",getpininfo(pinbuffer[0],out foutputfilter)));
+					releaseobjects(foutputfilter);
 					IPin ppin=null;
 					hr=pinbuffer[0].ConnectedTo(out ppin);
 					if(hr==0)
 					{
 						string st=getpininfo(ppin,out foutputfilter);
 						sw.WriteLine("    (connected to pin: "+st+" [filter: "+getfilterinfo(foutputfilter)+"])");
-						releaseobjects(ppin);
+						releaseobjects(ppin,foutputfilter);
 					}
 					releaseobjects(pinbuffer[0]);
 				}
@@ -1283,7 +1285,10 @@ namespace Converter
 					Marshal.ThrowExceptionForHR(hr);
 					hr=graphbuilder.Disconnect(pinsbuffer[0]);
 					Marshal.ThrowExceptionForHR(hr);
-					hr=graphbuilder.Connect(p,pinsbuffer[0]);
+					// Connect takes the output pin first, whichever side of the filter this pin is on.
+					PinDirection pd;
+					pinsbuffer[0].QueryDirection(out pd);
+					hr=pd==PinDirection.Output ? graphbuilder.Connect(pinsbuffer[0],p) : graphbuilder.Connect(p,pinsbuffer[0]);
 					Marshal.ThrowExceptionForHR(hr);
 				}
 				if(p!=null) releaseobjects(p);
@@ -1534,6 +1539,7 @@ namespace Converter
 				hr=mediaparaminfo.GetParamText(i,out p);
 				Marshal.ThrowExceptionForHR(hr);
 
+				IntPtr ptext=p;
 				List<string> l=new List<string>();
 				short s=0;
 				// The parameter text is a block of consecutive null-terminated strings ending with
@@ -1545,15 +1551,15 @@ namespace Converter
 					// Steps over the string just read plus its 2-byte terminator; text is UTF-16,
 					// so "Hz" (2 chars) advances 6 bytes. The list ends at an empty string, so the
 					// loop stops when the next 16-bit value read is zero.
-					p=(IntPtr)(p.ToInt32()+st.Length*2+2);
+					p=(IntPtr)(p.ToInt64()+st.Length*2+2);
 					s=Marshal.ReadInt16(p);
 				}while(s!=0);
 				m.text=l.ToArray();
+				Marshal.FreeCoTaskMem(ptext);
 
 				parameters[i]=m;
 			}
 			
-			releaseobjects(mediaparaminfo);
 			return parameters;
 		}
 		public void setdmoparameter(object dmo,int ixparameter,int value)

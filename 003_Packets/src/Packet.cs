@@ -63,14 +63,25 @@ namespace Packets
             {
                 MakeResponse();
             }
-            catch { }
-            //after making response, if not cancelled, fire the delegate
-            if (state != State.Cancelled)
+            catch (Exception e1)
             {
-                state = State.FinishedMakingResponse;
-                if (g != null)
-                    g(this);
+                //a response that failed is not sent: the error is reported and the packet cancelled at both ends
+                if (pm != null)
+                {
+                    pm.OnError(e1.Message);
+                    pm.CancelPacket(this);
+                    return;
+                }
             }
+            //after making response, if not cancelled, fire the delegate
+            arestate.WaitOne();
+            bool flcancelled = state == State.Cancelled;
+            if (!flcancelled)
+                state = State.FinishedMakingResponse;
+            arestate.Set();
+            dFinishedMakingResponse g1 = g;
+            if (!flcancelled && g1 != null)
+                g1(this);
         }
 
         public byte[] Write(bool flquery)
@@ -143,7 +154,12 @@ namespace Packets
                         }
                     }
                 }
-                catch { }
+                catch
+                {
+                    //a packet that can't be written or read is cancelled, and its error goes to the packet manager
+                    state = State.Cancelled;
+                    throw;
+                }
             }
             finally { arestate.Set(); }
 
@@ -243,7 +259,12 @@ namespace Packets
                         }
                     }
                 }
-                catch { }
+                catch
+                {
+                    //a packet that can't be written or read is cancelled, and its error goes to the packet manager
+                    state = State.Cancelled;
+                    throw;
+                }
             }
             finally { arestate.Set(); }
         }

@@ -32,26 +32,38 @@ namespace Packets
         {
             this.ID = ID;
             bw.DoWork += new DoWorkEventHandler(bw_DoWork);
+            bw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bw_RunWorkerCompleted);
         }
 
         public void AddPacket(PacketBaseSeries pbs)
         {
-            qcache.Enqueue(pbs);
+            lock (qcache)
+                qcache.Enqueue(pbs);
             Flush();
         }
         public void Flush()
         {
             if (h == null) return;
-            if (!bw.IsBusy)
-                bw.RunWorkerAsync();
+            lock (qcache)
+                if (!bw.IsBusy && qcache.Count > 0)
+                    bw.RunWorkerAsync();
         }
         void bw_DoWork(object sender, DoWorkEventArgs e)
         {
             while (qcache.Count > 0)
             {
-                PacketBaseSeries pbs = qcache.Dequeue();
-                h(pbs);
+                dPacketReceived h1 = h;
+                if (h1 == null) return;
+                PacketBaseSeries pbs;
+                lock (qcache)
+                    pbs = qcache.Dequeue();
+                h1(pbs);
             }
+        }
+        // a packet added while the worker was ending is delivered now
+        void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            Flush();
         }
     }
 }

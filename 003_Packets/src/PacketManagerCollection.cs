@@ -351,12 +351,21 @@ namespace Packets
                 BackgroundWorker bw = new BackgroundWorker();
                 bw.DoWork += bwAcceptTcpClient_DoWork;
                 bw.RunWorkerAsync(tcpclient);
-                // The next accept is started only after this one ended; if EndAcceptTcpClient
-                // throws, for example after Stop, the loop ends and the exception is swallowed.
+                // The next accept is started only after this one ended.
                 tcplistener.BeginAcceptTcpClient(new AsyncCallback(this.cbAcceptTcpClient), tcplistener);
             }
-            catch
+            catch (Exception ex)
             {
+                // A failed accept is reported and the next one started; after Stop the listener
+                // refuses it, and the loop ends quietly.
+                try
+                {
+                    tcplistener.BeginAcceptTcpClient(new AsyncCallback(this.cbAcceptTcpClient), tcplistener);
+                    OnError(ex.Message);
+                }
+                catch
+                {
+                }
             }
         }
         /// <summary>

@@ -81,8 +81,7 @@ namespace Packets
         }
         public Guid ReadGuid()
         {
-            byte[] bufguid = new byte[16];
-            Read(bufguid, 0, 16);
+            byte[] bufguid = ReadBytes(16);
             Guid ID = new Guid(bufguid);
             return ID;
         }
@@ -90,8 +89,7 @@ namespace Packets
         {
             bool b = ReadBoolean();
             if (!b) return null;
-            byte[] buffer = new byte[16];
-            Read(buffer, 0, 16);
+            byte[] buffer = ReadBytes(16);
             CheckSums.MD5 md5 = new CheckSums.MD5(buffer);
             return md5;
         }

@@ -76,6 +76,7 @@ namespace Packets
         private SyncCounter scupload = new SyncCounter();
         private System.Timers.Timer timerdata = new System.Timers.Timer(10);
         private System.Timers.Timer timercounters = new System.Timers.Timer(1000);
+        private object lockwrite = new object();
         // platform: client
         public PacketManager()
         {
@@ -104,7 +105,7 @@ namespace Packets
         {
             Disconnect();
         }
-        private void OnError(string error)
+        internal void OnError(string error)
         {
             if (errorhandler != null)
                 errorhandler(this, error);
@@ -126,6 +127,7 @@ namespace Packets
             catch (Exception e)
             {
                 OnError(e.Message);
+                this.tc.Close();
                 return false;
             }
             this.info.name = host;
@@ -204,7 +206,9 @@ namespace Packets
             byte[] buf = msg.write();
             try
             {
-                this.ns.Write(buf, 0, buf.Length);
+                // one message at a time, so the messages of packets written at once don't interleave
+                lock (lockwrite)
+                    this.ns.Write(buf, 0, buf.Length);
                 scupload.add(buf.Length);
             }
             catch (Exception e)
@@ -449,6 +453,7 @@ namespace Packets
             catch (Exception e1)
             {
                 OnError(e1.Message);
+                CancelPacket(p);
             }
         }
         public void CancelPacket(Packet p)
@@ -512,25 +517,28 @@ namespace Packets
         public void CancelSeries(Guid ID)
         {
             lock (dseries)
+            {
                 if (dseries.ContainsKey(ID))
                     dseries.Remove(ID);
-            if (!hsseriesstopped.Contains(ID))
-                hsseriesstopped.Add(ID);
+                if (!hsseriesstopped.Contains(ID))
+                    hsseriesstopped.Add(ID);
+            }
             cancelseriespackets(ID);
             sendmessage(new Message(Message.Type.CancelSeries, ID.ToByteArray()));
         }
         private void cancelseriespackets(Guid ID)
         {
-            Packet p = null;
+            Packet[] pp = null;
             lock (dpackets)
-                p = dpackets.Values.FirstOrDefault(p1 => p1 is PacketBaseSeries ? ((PacketBaseSeries)p1).seriesID == ID : false);
-            if (p != null)
-                CancelPacket(p);
+                pp = dpackets.Values.Where(p1 => p1 is PacketBaseSeries ? ((PacketBaseSeries)p1).seriesID == ID : false).ToArray();
+            for (int i = 0; i < pp.Length; i++)
+                CancelPacket(pp[i]);
         }
         public void UnblockSeries(Guid ID)
         {
-            if (hsseriesstopped.Contains(ID))
-                hsseriesstopped.Remove(ID);
+            lock (dseries)
+                if (hsseriesstopped.Contains(ID))
+                    hsseriesstopped.Remove(ID);
         }
         private void addpackettoseries(PacketBaseSeries pbs)
         {

@@ -63,7 +63,7 @@ namespace RemoteExplorer
 					sendtimelast = getpacketsendtime(brpackets-1);
 					if (sendtimelast == UInt32.MaxValue)
 						return false;
-					packetduration = (sendtimelast - sendtimefirst) / brpackets / 1000.0;
+					packetduration = (sendtimelast - sendtimefirst) / (double)brpackets / 1000.0;
 					return true;
 				}
 				posheader += (int)sizeobject;
@@ -181,9 +181,9 @@ namespace RemoteExplorer
 					value = (UInt32)newvalue;
 					Array.Copy(BitConverter.GetBytes(value), 0, bufpacket, posobject, 4);
 				}
-				return (int)pos+lenmedia + (int)lenobject;
 			}
-			return -1;
+			// a compressed payload (replicated data shorter than 8 bytes) has no time to fix
+			return (int)pos+lenmedia + (int)lenobject;
 		}
 
 		public long getpacketposition(long packet)
@@ -193,6 +193,9 @@ namespace RemoteExplorer
 
 		public long findpacketforseconds(double seconds)
 		{
+			// a single packet, or packets all sent at once: the stream starts at the first
+			if (packetduration == 0)
+				return 0;
 			long packet = (long)(seconds / packetduration);
 			return packet;
 		}

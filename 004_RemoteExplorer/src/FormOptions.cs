@@ -201,10 +201,11 @@ namespace RemoteExplorer
         private void FormOptions_FormClosing(object sender, FormClosingEventArgs e)
         {
             // A pending query is cancelled so its reply does not reach a closing form. ps_Replied
-            // clears this field, so only an unanswered query is cancelled.
-            if (this.ps != null)
+            // clears this field on the reply's thread, so it is read once.
+            PacketSettings ps = this.ps;
+            if (ps != null)
             {
-                this.pm.CancelPacket(this.ps);
+                this.pm.CancelPacket(ps);
             }
         }
 
@@ -974,7 +975,7 @@ namespace RemoteExplorer
             }
 
             this.dataGridViewRecordings.SelectedCells[0].Value = text;
-            this.dataGridViewRecordings.AutoResizeColumn(5);
+            this.dataGridViewRecordings.AutoResizeColumn(4);
         }
 
         private void contextMenuStripChannel_Opening(object sender, CancelEventArgs e)

@@ -94,8 +94,10 @@ namespace RemoteExplorer
 					pbw.Write((Int32)qrbuffers.Length);
 					for (int i = 0; i < qrbuffers.Length; i++)
 					{
-						pbw.Write(qrbuffers[i].Length);
-						pbw.Write(qrbuffers[i]);
+						// a range not read (an error, in rErrors) goes empty
+						byte[] buffer = qrbuffers[i] ?? new byte[0];
+						pbw.Write(buffer.Length);
+						pbw.Write(buffer);
 					}
 				}
 			}

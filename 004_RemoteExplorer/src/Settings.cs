@@ -55,10 +55,8 @@ namespace RemoteExplorer
 
         public Settings()
         {
-            // Defaults are written only when no settings file exists; if the file exists but
-            // cannot be parsed, load() returns early and the object keeps the field initializers
-            // without the init() defaults, so the host list, users, exclusions and media types
-            // stay empty.
+            // Defaults are written when no settings file exists; if the file exists but cannot be
+            // parsed, load() falls back to the same init() defaults.
             if (File.Exists(fpath))
                 load();
             else
@@ -105,19 +103,22 @@ namespace RemoteExplorer
 
             try
             {
-                // A missing, locked or malformed file is swallowed and every field keeps its
-                // initializer; the constructor has already chosen load over init, so the lists
-                // stay empty in that case.
+                // A missing, locked or malformed file is swallowed and the program starts with
+                // the defaults of a fresh install.
                 xd.Load(fpath);
             }
             catch
             {
+                init();
                 return;
             }
 
             XmlElement xeSettings = xd["RemoteExplorer"];
             if (xeSettings == null)
+            {
+                init();
                 return;
+            }
 
             XmlElement xe = null;
             // TryParse writes 0 into Port on failure, so a non-numeric Port element yields port 0
@@ -379,6 +380,7 @@ namespace RemoteExplorer
                 rkRun.SetValue("RemoteExplorer", String.Format("\"{0}\" minimize", Application.ExecutablePath));
             else
                 rkRun.DeleteValue("RemoteExplorer", false);
+            rkRun.Close();
         }
 
         public class RemoteHost

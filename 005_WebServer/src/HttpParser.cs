@@ -14,7 +14,7 @@ namespace WebServer
     public byte[] Content;
 
     public string FullRequest = "";
-    public Dictionary<string, string> Headers = new Dictionary<string, string>();
+    public Dictionary<string, string> Headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
     public string Request = "";
     public string Operation = "";
     public string Query = "";
@@ -73,7 +73,7 @@ namespace WebServer
         parsecookies();
       }
 
-      if (Headers.ContainsKey("Content-Type") && Headers["Content-Type"] == "application/x-www-form-urlencoded")
+      if (Headers.ContainsKey("Content-Type") && Headers["Content-Type"]?.Split(';')[0].Trim() == "application/x-www-form-urlencoded")
       {
         parseformparameters();
       }
@@ -109,13 +109,15 @@ namespace WebServer
         parts = QueryParameters.Split('&');
         for (int i = 0; i < parts.Length; i++)
         {
-          string[] param = parts[i].Split('=');
+          string[] param = parts[i].Split(new char[] { '=' }, 2);
           if (param.Length == 1)
           {
             throw new Exception("Parameter \"" + param[0] + "\" has no value!");
           }
 
-          Parameters.Add(param[0], HttpUtility.UrlDecode(param[1]));
+          // a repeated name keeps all its values, comma-separated
+          string value = HttpUtility.UrlDecode(param[1]);
+          Parameters[param[0]] = Parameters.ContainsKey(param[0]) ? Parameters[param[0]] + "," + value : value;
         }
       }
 
@@ -148,7 +150,7 @@ namespace WebServer
       string[] pairs = h.Split(new string[] { "; " }, StringSplitOptions.RemoveEmptyEntries);
       foreach (string p in pairs)
       {
-        string[] ikvp = p.Split(new char[] { '=' });
+        string[] ikvp = p.Split(new char[] { '=' }, 2);
         if (ikvp.Length == 1)
         {
           Cookies.Add(ikvp[0], null);
@@ -172,14 +174,16 @@ namespace WebServer
       string[] pairs = h.Split('&');
       foreach (string p in pairs)
       {
-        string[] ikvp = p.Split(new char[] { '=' });
+        string[] ikvp = p.Split(new char[] { '=' }, 2);
         if (ikvp.Length == 1)
         {
           FormParameters.Add(ikvp[0], null);
         }
         else
         {
-          FormParameters.Add(System.Web.HttpUtility.UrlDecode(ikvp[0]), System.Web.HttpUtility.UrlDecode(ikvp[1]));
+          // a field posted more than once (a checkbox list) keeps all its values, comma-separated
+          string key = System.Web.HttpUtility.UrlDecode(ikvp[0]), value = System.Web.HttpUtility.UrlDecode(ikvp[1]);
+          FormParameters[key] = FormParameters.ContainsKey(key) ? FormParameters[key] + "," + value : value;
         }
       }
     }

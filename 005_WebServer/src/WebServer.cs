@@ -47,6 +47,14 @@ namespace WebServer
 			catch (Exception x)
 			{
 				OnError(x.Message);
+				// a failed accept does not end the loop; a stopped listener refuses the next one
+				try
+				{
+					tl.BeginAcceptTcpClient(cbAcceptTcpClient, tl);
+				}
+				catch
+				{
+				}
 			}
 		}//cbAcceptTcpClient
 
@@ -64,6 +72,7 @@ namespace WebServer
 			catch (Exception x)
 			{
 				OnError(x.Message);
+				tc.Close();
 			}
 		}//bwAcceptTcpClient_DoWork
 

@@ -202,7 +202,7 @@ namespace DirectShowLib
         public int Connect(IPin ppinOut, IPin ppinIn)
         {
             StandInPin pout = ppinOut as StandInPin, pin = ppinIn as StandInPin;
-            if (pout == null || pin == null || pout.connectedto != null || pin.connectedto != null || pout.dir == pin.dir)
+            if (pout == null || pin == null || pout.connectedto != null || pin.connectedto != null || pout.dir != PinDirection.Output || pin.dir != PinDirection.Input)
                 return HR.VFW_E_CANNOT_CONNECT;
             pout.connectedto = pin;
             pin.connectedto = pout;
