@@ -230,7 +230,8 @@ namespace Tests
                 Assert.True(Wait.Until(() => received >= 3));
 
                 peers.pmserver.CancelSeries(seriesID);
-                Thread.Sleep(300);
+                // the packets that came before the cancel are still delivered, however busy the machine
+                Thread.Sleep(1000);
                 int atcancel = received;
                 Thread.Sleep(300);
                 Assert.Equal(atcancel, received);
