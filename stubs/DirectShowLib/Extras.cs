@@ -1,5 +1,5 @@
 // Stand-in for Windows' DirectShow (stubs/DirectShowLib): the BDA (digital TV), stream buffer and
-// DMO parts that 001_Converter's Graph.cs names. This machine has no tuners, tuning spaces, stream
+// DMO parts that Converter's Graph.cs names. This machine has no tuners, tuning spaces, stream
 // buffer engine or DMOs: these answer with success and empty answers, or E_NOTIMPL where an
 // answer would have to be made up.
 using System;

@@ -1,5 +1,5 @@
 // Stand-in for Windows' DirectShow (stubs/DirectShowLib): the types, constants and interfaces that
-// 001_Converter's Graph.cs uses, written from Graph.cs. HRESULTs are ints, 0 is success. The media
+// Converter's Graph.cs uses, written from Graph.cs. HRESULTs are ints, 0 is success. The media
 // type GUIDs are DirectShow's FOURCC ones; the interface IDs are the stand-in's own.
 using System;
 using System.Runtime.InteropServices;

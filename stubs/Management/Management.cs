@@ -1,6 +1,6 @@
 // Replacement for WMI's System.Management on this machine (stubs/Management): Mono's throws
 // NotImplementedException. It answers "select * from win32_process" from /proc, with the
-// properties 004_RemoteExplorer reads, GetOwner, and ManagementDateTimeConverter.ToDateTime.
+// properties RemoteExplorer reads, GetOwner, and ManagementDateTimeConverter.ToDateTime.
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,5 +1,5 @@
 // Stand-in for the Windows Media Format host (stubs/WindowsMediaLib). This machine has no Windows
-// Media: these are the types and members that 001_Converter's Graph.cs uses, written from Graph.cs.
+// Media: these are the types and members that Converter's Graph.cs uses, written from Graph.cs.
 // A profile keeps its text, from which the stand-in ASF writer (stubs/DirectShowLib) makes its
 // inputs; the interface IDs are the stand-in's own. A network sink keeps the port it is opened on and sends nothing.
 using System;
