@@ -87,9 +87,9 @@ namespace Packets
             //create messagePacket
             MemoryStream msfullmessage = new MemoryStream();
             //start
-            msfullmessage.Write(bufPtMg, 0, 4);
-            //start PacketPackManager message start
-            msfullmessage.WriteByte((byte)1);
+            msfullmessage.Write(bufPtMg, 0, bufPtMg.Length);
+            //message start
+            msfullmessage.WriteByte(1);
             //write the packet to ms
             msmessage.Position = 0;
             //count for correct data start identifier
@@ -129,8 +129,8 @@ namespace Packets
                 }
             } 
             //end of Message (FIN)
-            msfullmessage.Write(bufPtMg, 0, 4);
-            //PackMan
+            msfullmessage.Write(bufPtMg, 0, bufPtMg.Length);
+            //message end
             msfullmessage.WriteByte(2);
             //return
             var res = msfullmessage.ToArray();
@@ -140,7 +140,7 @@ namespace Packets
             return res;
         }
         /// <summary>
-        /// Reads the information from a buffer into a packet object.
+        /// Reads this message from a buffer.
         /// </summary>
         /// <param name="bufinfo">The buffer info.</param>
         private void read(byte[] bufinfo)
@@ -149,16 +149,16 @@ namespace Packets
             //checksum md5 is written last at 16 buffer long so ,from length if length = 100 then checksum from 84-99 
             //so for the buffer starting with 0:  [GetInt32(buflength -20), buflength -20], [buflength - 16, buflength]
             //data lengh without checksum
-            int datalength = System.BitConverter.ToInt32(bufinfo, bufinfo.Length - 20);
-            //anti fake
+            int datalength = BitConverter.ToInt32(bufinfo, bufinfo.Length - 20);
+            //the length must match the buffer
             if (bufinfo.Length - 20 != datalength)
                 throw new Exception("Invalid message");
             //md5 byte[]
             byte[] bufmd5 = new byte[16];
             //copy bits
             Array.Copy(bufinfo, bufinfo.Length - 16, bufmd5, 0, 16);
-            //generate a MD5 of the buffer
-            CheckSums.MD5 md5buffer = new Packets.CheckSums.MD5(bufmd5);
+            //the MD5 written in the buffer
+            CheckSums.MD5 md5buffer = new CheckSums.MD5(bufmd5);
             //calculates the MD5 of the buffer
             CheckSums.MD5 md5 = CheckSums.getMD5(bufinfo, 0, datalength) ;
             //compare if they have all the indentical bits

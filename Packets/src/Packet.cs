@@ -35,14 +35,14 @@ namespace Packets
             //delegate for outgoing packets--the packet itself has been replied to
 
         public delegate void dReplied(Packet p);
-        private event dReplied f = null;
-        public event dReplied Replied { add { lock (this) { f += value; } } remove { lock (this) { f -= value; } } }
+        private event dReplied repliedhandler = null;
+        public event dReplied Replied { add { lock (this) { repliedhandler += value; } } remove { lock (this) { repliedhandler -= value; } } }
 
             //delegate for backgroundworker for callback when done...
 
         public delegate void dFinishedMakingResponse(Packet p);
-        private event dFinishedMakingResponse g = null;
-        public event dFinishedMakingResponse FinishedMakingResponse { add { lock (this) { g += value; } } remove { lock (this) { g -= value; } } }
+        private event dFinishedMakingResponse finishedmakingresponsehandler = null;
+        public event dFinishedMakingResponse FinishedMakingResponse { add { lock (this) { finishedmakingresponsehandler += value; } } remove { lock (this) { finishedmakingresponsehandler -= value; } } }
 
         public void AssignPacketManager(PacketManager pm)
         {
@@ -79,32 +79,32 @@ namespace Packets
             if (!flcancelled)
                 state = State.FinishedMakingResponse;
             arestate.Set();
-            dFinishedMakingResponse g1 = g;
-            if (!flcancelled && g1 != null)
-                g1(this);
+            dFinishedMakingResponse handler = finishedmakingresponsehandler;
+            if (!flcancelled && handler != null)
+                handler(this);
         }
 
         public byte[] Write(bool flquery)
         {
-            PacketBinaryWriter ms = new PacketBinaryWriter(new MemoryStream());
-            Write(ms, flquery);
-            byte[] buf = ((MemoryStream)ms.BaseStream).ToArray();
-            ms.Close();
+            PacketBinaryWriter pbw = new PacketBinaryWriter(new MemoryStream());
+            Write(pbw, flquery);
+            byte[] buf = ((MemoryStream)pbw.BaseStream).ToArray();
+            pbw.Close();
 
             return buf;
         }
 
         public void Read(byte[] buf, bool flquery)
         {
-            PacketBinaryReader ms = new PacketBinaryReader(new MemoryStream(buf));
-            Read(ms, flquery);
-            ms.Close();
+            PacketBinaryReader pbr = new PacketBinaryReader(new MemoryStream(buf));
+            Read(pbr, flquery);
+            pbr.Close();
         }
 
         byte[] bufmsg;
         int ixbufmsg = 0;
 
-        System.IO.MemoryStream msmsg;
+        MemoryStream msmsg;
 
         protected virtual void BeginWritingMessages(bool flquery)
         {
@@ -194,9 +194,9 @@ namespace Packets
             buf = ((MemoryStream)pbw.BaseStream).ToArray();
             pbw.Close();
 
-            Message.Type msgtype = Packets.Message.Type.PacketQuery;
+            Message.Type msgtype = Message.Type.PacketQuery;
             if (!flquery)
-                msgtype = Packets.Message.Type.PacketReply;
+                msgtype = Message.Type.PacketReply;
 
             return new Message(msgtype, buf);
         }
@@ -276,8 +276,8 @@ namespace Packets
         public virtual void Cancel()
         {
             arestate.WaitOne();
-            f = null;
-            g = null;
+            repliedhandler = null;
+            finishedmakingresponsehandler = null;
             State laststate = state;
             state = State.Cancelled;
             try
@@ -311,8 +311,8 @@ namespace Packets
         }
         void bwSignalReplied_DoWork(object sender, DoWorkEventArgs e)
         {
-            if (f != null)
-                f(this);
+            if (repliedhandler != null)
+                repliedhandler(this);
         }
         public bool IsCancelled()
         {
@@ -371,7 +371,7 @@ namespace Packets
             int readin = 1000;
             while (readin > 0)
             {
-                readin = s1.Read(buf, 0, 1000);
+                readin = s1.Read(buf, 0, buf.Length);
                 s2.Write(buf, 0, readin);
             }
         }

@@ -183,7 +183,7 @@ namespace Packets
             }
             catch (SocketException ex)
             {
-                if (ex.NativeErrorCode != 10035)
+                if (ex.NativeErrorCode != (int)SocketError.WouldBlock)
                     return false;
             }
             finally
@@ -320,8 +320,7 @@ namespace Packets
         {
             byte[] buf1 = new byte[16];
             Array.Copy(buf, ix, buf1, 0, 16);
-            Guid ID = new Guid(buf1);
-            return ID;
+            return new Guid(buf1);
         }
         private void processmsgPacketQuery(Message msg)
         {
@@ -385,20 +384,20 @@ namespace Packets
                 OnError(e.Message);
             }
         }
-        private void processmsgCancelPacket(Message msd)
+        private void processmsgCancelPacket(Message msg)
         {
-            if (msd.data == null || msd.data.Length < 16)
+            if (msg.data == null || msg.data.Length < 16)
                 return;
-            Guid packetID = getID(msd.data, 0);
-            Packet w = getpacket(packetID);
-            if (w != null)
-                w.Cancel();
+            Guid packetID = getID(msg.data, 0);
+            Packet p = getpacket(packetID);
+            if (p != null)
+                p.Cancel();
         }
-        private void processmsgCancelSeries(Message msd)
+        private void processmsgCancelSeries(Message msg)
         {
-            if (msd.data == null || msd.data.Length < 16)
+            if (msg.data == null || msg.data.Length < 16)
                 return;
-            Guid seriesID = getID(msd.data, 0);
+            Guid seriesID = getID(msg.data, 0);
             cancelseriespackets(seriesID);
         }
         private void addpacket(Packet p)
@@ -620,7 +619,7 @@ namespace Packets
                     if (buf[i] == Message.bufPtMg[ixPtMg])
                     {
                         ixPtMg++;
-                        if (ixPtMg == 4)
+                        if (ixPtMg == Message.bufPtMg.Length)
                         {
                             mode = 1;
                             ixPtMg = 0;

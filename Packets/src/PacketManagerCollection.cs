@@ -14,13 +14,13 @@ namespace Packets
     /// </summary>
     public class PacketManagerCollection
     {
-        #region informationplayer
+        #region information
         /// <summary>
-        /// Gets the information playeronly.
+        /// Information about the listener.
         /// </summary>
         public Info info = new Info();
         /// <summary>
-        /// Gets the information player.
+        /// Information about the listener: its port and the total speeds.
         /// </summary>
         public class Info
         {
@@ -40,48 +40,48 @@ namespace Packets
         #endregion 
         #region events
         /// <summary>
-        /// called when connect, see lonley too Connected
+        /// called when a peer has connected
         /// </summary>
-        /// <param name="pm">the packetmanagerCollection.</param>
+        /// <param name="pm">the packetmanager of the peer.</param>
         public delegate void dConnected(PacketManager pm);
         /// <summary>
-        /// Occurs when when connect.
+        /// Occurs when connect.
         /// </summary>
         public event dConnected Connected;
         /// <summary>
-        /// called when disconnected lonley too Disconnected
+        /// called when a peer has disconnected
         /// </summary>
-        /// <param name="pm">the packetmanagerCollection.</param>
+        /// <param name="pm">the packetmanager of the peer.</param>
         public delegate void dDisconnected(PacketManager pm);
         /// <summary>
-        /// Occurs when when Disconnected.
+        /// Occurs when Disconnected.
         /// </summary>
         public event dDisconnected Disconnected;
         /// <summary>
-        /// called when a user is to be looked up by name and password, lonley too GetUser
+        /// called when a user is to be looked up by name and password
         /// </summary>
-        /// <param name="pm">the packetmanagerCollection.</param>
+        /// <param name="pm">the packetmanager of the peer.</param>
         /// <param name="name">the name of the user.</param>
         /// <param name="password">the password.</param>
         public delegate User dGetUser(PacketManager pm, string name, string password);
         /// <summary>
-        /// Occurs when when GetUser.
+        /// Occurs when GetUser.
         /// </summary>
         public event dGetUser GetUser;
         /// <summary>
-        /// called when when packets null, packet is too be created, lonley too CreatePacket
+        /// called when a query arrives for a packet that does not exist yet, to create it
         /// </summary>
-        /// <param name="pm">the packetmanagerCollection.</param>
+        /// <param name="pm">the packetmanager of the peer.</param>
         /// <param name="type">the type.</param>
         public delegate Packet dCreatePacket(PacketManager pm, byte type);
         /// <summary>
-        /// Occurs when called when packets null, packet is too be created.
+        /// Occurs when a packet is to be created.
         /// </summary>
         public event dCreatePacket CreatePacket;
         /// <summary>
-        /// called when a packet is received, see lonley too PacketReceived
+        /// called when a packet is received
         /// </summary>
-        /// <param name="pm">the packetmanagerCollection.</param>
+        /// <param name="pm">the packetmanager of the peer.</param>
         /// <param name="p">the packet is received.</param>
         public delegate void dPacketReceived(PacketManager pm, Packet p);
         /// <summary>
@@ -91,7 +91,7 @@ namespace Packets
         /// <summary>
         /// called when error 
         /// </summary>
-        /// <param name="pm">the packetmanagerCollection.</param>
+        /// <param name="pm">the packetmanager of the peer.</param>
         /// <param name="error">the error as string.</param>
         public delegate void dError(PacketManager pm, string error);
         /// <summary>
@@ -101,7 +101,7 @@ namespace Packets
         /// <summary>
         /// called when packets download changed 
         /// </summary>
-        /// <param name="pm">the packetmanagerCollection.</param>
+        /// <param name="pm">the packetmanager of the peer.</param>
         /// <param name="value">new value.</param>
         /// <param name="total">total  value.</param>
         public delegate void dSpeedDownloadChanged(PacketManager pm, int value, int total);
@@ -112,7 +112,7 @@ namespace Packets
         /// <summary>
         /// called when packets upload changed 
         /// </summary>
-        /// <param name="pm">the packetmanagerCollection.</param>
+        /// <param name="pm">the packetmanager of the peer.</param>
         /// <param name="value">new value.</param>
         /// <param name="total">total  value.</param>
         public delegate void dSpeedUploadChanged(PacketManager pm, int value, int total);
@@ -125,7 +125,7 @@ namespace Packets
         #endregion 
         #region methods
         /// <summary>
-        /// Connects the specified hostPacketManagerCollection .
+        /// Connects to the specified host.
         /// </summary>
         /// <param name="host">The host.</param>
         /// <param name="port">The port.</param>
@@ -335,7 +335,7 @@ namespace Packets
             }
         }
         /// <summary>
-        /// Accepts connection requests from clients CBs the accept TCP client.
+        /// Accepts a connection request from a client.
         /// </summary>
         /// <param name="ar">The asynchronous result.</param>
         private void cbAcceptTcpClient(IAsyncResult ar)
@@ -369,7 +369,7 @@ namespace Packets
             }
         }
         /// <summary>
-        /// Bws the accept TCP client_ do work.
+        /// Makes the packetmanager of an accepted client.
         /// </summary>
         /// <param name="sender">The sender.</param>
         /// <param name="e">The <see cref="DoWorkEventArgs"/> instance containing the event data.</param>

@@ -16,7 +16,7 @@ namespace Packets
         {
             if (b == null)
             {
-                base.Write((int)0);
+                base.Write(0);
                 return;
             }
 
@@ -30,8 +30,7 @@ namespace Packets
         }
         public void Write(Guid ID)
         {
-            byte[] bufguid = ID.ToByteArray();
-            Write(bufguid);
+            Write(ID.ToByteArray());
         }
         public void Write(CheckSums.MD5 md5)
         {
@@ -81,17 +80,13 @@ namespace Packets
         }
         public Guid ReadGuid()
         {
-            byte[] bufguid = ReadBytes(16);
-            Guid ID = new Guid(bufguid);
-            return ID;
+            return new Guid(ReadBytes(16));
         }
         public CheckSums.MD5 ReadMD5()
         {
             bool b = ReadBoolean();
             if (!b) return null;
-            byte[] buffer = ReadBytes(16);
-            CheckSums.MD5 md5 = new CheckSums.MD5(buffer);
-            return md5;
+            return new CheckSums.MD5(ReadBytes(16));
         }
     }
 }

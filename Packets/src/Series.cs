@@ -21,8 +21,8 @@ namespace Packets
     public class Series
     {
         public delegate void dPacketReceived(PacketBaseSeries pbs);
-        event dPacketReceived h = null;
-        public event dPacketReceived PacketReceived { add { lock (this) { h += value; } } remove { lock (this) { h -= value; } } }
+        event dPacketReceived packetreceivedhandler = null;
+        public event dPacketReceived PacketReceived { add { lock (this) { packetreceivedhandler += value; } } remove { lock (this) { packetreceivedhandler -= value; } } }
 
         public Guid ID = Guid.Empty;
         BackgroundWorker bw = new BackgroundWorker();
@@ -43,7 +43,7 @@ namespace Packets
         }
         public void Flush()
         {
-            if (h == null) return;
+            if (packetreceivedhandler == null) return;
             lock (qcache)
                 if (!bw.IsBusy && qcache.Count > 0)
                     bw.RunWorkerAsync();
@@ -52,12 +52,12 @@ namespace Packets
         {
             while (qcache.Count > 0)
             {
-                dPacketReceived h1 = h;
-                if (h1 == null) return;
+                dPacketReceived handler = packetreceivedhandler;
+                if (handler == null) return;
                 PacketBaseSeries pbs;
                 lock (qcache)
                     pbs = qcache.Dequeue();
-                h1(pbs);
+                handler(pbs);
             }
         }
         // a packet added while the worker was ending is delivered now
