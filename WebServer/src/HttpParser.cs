@@ -145,9 +145,7 @@ namespace WebServer
 
     private void parsecookies()
     {
-      string h = Headers["Cookie"];
-
-      string[] pairs = h.Split(new string[] { "; " }, StringSplitOptions.RemoveEmptyEntries);
+      string[] pairs = Headers["Cookie"].Split(new string[] { "; " }, StringSplitOptions.RemoveEmptyEntries);
       foreach (string p in pairs)
       {
         string[] ikvp = p.Split(new char[] { '=' }, 2);
@@ -169,9 +167,7 @@ namespace WebServer
         return;
       }
 
-      string h = ContentText;
-
-      string[] pairs = h.Split('&');
+      string[] pairs = ContentText.Split('&');
       foreach (string p in pairs)
       {
         string[] ikvp = p.Split(new char[] { '=' }, 2);
@@ -182,7 +178,7 @@ namespace WebServer
         else
         {
           // a field posted more than once (a checkbox list) keeps all its values, comma-separated
-          string key = System.Web.HttpUtility.UrlDecode(ikvp[0]), value = System.Web.HttpUtility.UrlDecode(ikvp[1]);
+          string key = HttpUtility.UrlDecode(ikvp[0]), value = HttpUtility.UrlDecode(ikvp[1]);
           FormParameters[key] = FormParameters.ContainsKey(key) ? FormParameters[key] + "," + value : value;
         }
       }

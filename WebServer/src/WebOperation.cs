@@ -23,7 +23,7 @@ namespace WebServer
 
 		protected void SendResponse(string st)
 		{
-			byte[] sendbytes = System.Text.Encoding.UTF8.GetBytes(st+"\r\n");
+			byte[] sendbytes = Encoding.UTF8.GetBytes(st+"\r\n");
 			try
 			{
 				ns.Write(sendbytes, 0, sendbytes.Length);
