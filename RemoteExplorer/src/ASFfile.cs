@@ -87,8 +87,7 @@ namespace RemoteExplorer
 			byte[] buf = new byte[4];
 			fs.Position=posdata;
 			fs.Read(buf, 0, 4);
-			UInt32 sendtime = BitConverter.ToUInt32(buf, 0);
-			return sendtime;
+			return BitConverter.ToUInt32(buf, 0);
 		}
 		private int getlength(int lentype)
 		{
@@ -110,7 +109,7 @@ namespace RemoteExplorer
 			switch (length)
 			{
 				case 1:
-					val=(byte)buf[pos];
+					val=buf[pos];
 					break;
 				case 2:
 					val=BitConverter.ToUInt16(buf, pos);
@@ -183,7 +182,7 @@ namespace RemoteExplorer
 				}
 			}
 			// a compressed payload (replicated data shorter than 8 bytes) has no time to fix
-			return (int)pos+lenmedia + (int)lenobject;
+			return pos+lenmedia + (int)lenobject;
 		}
 
 		public long getpacketposition(long packet)
@@ -196,8 +195,7 @@ namespace RemoteExplorer
 			// a single packet, or packets all sent at once: the stream starts at the first
 			if (packetduration == 0)
 				return 0;
-			long packet = (long)(seconds / packetduration);
-			return packet;
+			return (long)(seconds / packetduration);
 		}
 
 	}

@@ -95,7 +95,7 @@ namespace RemoteExplorer
 				filename = "video1800";
 			else
 				throw new Exception("Bad profile\t" + profilecode);
-			return System.IO.Path.Combine(folder, filename + ".prx");
+			return Path.Combine(folder, filename + ".prx");
 		}
 
 		public static void getvideoprofilesize(string profilecode, out int width, out int height)

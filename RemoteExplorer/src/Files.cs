@@ -55,20 +55,20 @@ namespace RemoteExplorer
 		public void write(Packets.PacketBinaryWriter pbw)
 		{
 			if (folders == null)
-				pbw.Write((Int32)0);
+				pbw.Write(0);
 			else
 			{
-				pbw.Write((Int32)folders.Length);
+				pbw.Write(folders.Length);
 				for (int i = 0; i < folders.Length; i++)
 				{
 					folders[i].write(pbw);
 				}
 			}
 			if (files == null)
-				pbw.Write((Int32)0);
+				pbw.Write(0);
 			else
 			{
-				pbw.Write((Int32)files.Length);
+				pbw.Write(files.Length);
 				for (int i = 0; i < files.Length; i++)
 				{
 					files[i].write(pbw);
@@ -99,7 +99,7 @@ namespace RemoteExplorer
 			if (ix < 0 || ix >= files.Length)
 				return "";
 			File file = files[ix];
-			return System.IO.Path.Combine(folders[file.ixfolder].fpath, file.name);
+			return Path.Combine(folders[file.ixfolder].fpath, file.name);
 		}
 	}
 }

@@ -61,7 +61,7 @@ namespace RemoteExplorer
         private TabPage tabPageRemoteHosts;
         private TabPage tabPageTVTunerChannels;
         private TabPage tabPageMediaTypes;
-        private DataGridView dataGridView1;
+        private DataGridView dataGridViewMediaTypes;
         private RadioButton radioButtonV500;
         private RadioButton radioButtonV300;
         private Label label7;
@@ -366,9 +366,7 @@ namespace RemoteExplorer
 
             for (int i = 0; i < mt.Length; i++)
             {
-                MediaType new_mt = mt[i];
-
-                this.dataTableMediaTypes.Rows.Add(new_mt.extension, new_mt.flvideo);
+                this.dataTableMediaTypes.Rows.Add(mt[i].extension, mt[i].flvideo);
             }
         }
 
@@ -763,7 +761,7 @@ namespace RemoteExplorer
 
         private DataGridView[] grids()
         {
-            return new DataGridView[] { this.dataGridViewRemoteHosts, this.dataGridViewUsers, this.dataGridView1, this.dataGridViewChannels, this.dataGridViewRecordings };
+            return new DataGridView[] { this.dataGridViewRemoteHosts, this.dataGridViewUsers, this.dataGridViewMediaTypes, this.dataGridViewChannels, this.dataGridViewRecordings };
         }
 
         /// <summary>
@@ -875,7 +873,7 @@ namespace RemoteExplorer
             {
                 if (e.Value != null && e.Value != DBNull.Value)
                 {
-                    e.Value = this.makepassowrdstring(e.Value.ToString());
+                    e.Value = this.makepasswordstring(e.Value.ToString());
                 }
             }
         }
@@ -887,7 +885,7 @@ namespace RemoteExplorer
             {
                 if (e.Value != null && e.Value != DBNull.Value)
                 {
-                    e.Value = this.makepassowrdstring(e.Value.ToString());
+                    e.Value = this.makepasswordstring(e.Value.ToString());
                 }
             }
         }
@@ -896,7 +894,7 @@ namespace RemoteExplorer
         /// One bullet per character, so the password length is still visible. Example: "abc"
         /// becomes "•••".
         /// </summary>
-        private string makepassowrdstring(string password)
+        private string makepasswordstring(string password)
         {
             StringBuilder sb = new StringBuilder();
             for (int i = 0; i < password.Length; i++)
@@ -1101,7 +1099,7 @@ namespace RemoteExplorer
                 }
 
                 // The values follow the column order of the Recordings table, with ID last.
-                this.dataTableRecordings.Rows.Add("", ri.devicevideo, ri.deviceaudio, "", "Now", this.dtnow, 30, profile, false, System.Guid.NewGuid());
+                this.dataTableRecordings.Rows.Add("", ri.devicevideo, ri.deviceaudio, "", "Now", this.dtnow, 30, profile, false, Guid.NewGuid());
             }
         }
 
@@ -1191,7 +1189,7 @@ namespace RemoteExplorer
             this.textBoxMaxWidth = new System.Windows.Forms.TextBox();
             this.textBoxMaxHeight = new System.Windows.Forms.TextBox();
             this.tabPageMediaTypes = new System.Windows.Forms.TabPage();
-            this.dataGridView1 = new System.Windows.Forms.DataGridView();
+            this.dataGridViewMediaTypes = new System.Windows.Forms.DataGridView();
             this.extensionDataGridViewTextBoxColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.isVideoDataGridViewCheckBoxColumn = new System.Windows.Forms.DataGridViewCheckBoxColumn();
             this.tabPageCaptureDevices = new System.Windows.Forms.TabPage();
@@ -1257,7 +1255,7 @@ namespace RemoteExplorer
             ((System.ComponentModel.ISupportInitialize)(this.dataGridViewUsers)).BeginInit();
             this.tabPageImages.SuspendLayout();
             this.tabPageMediaTypes.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridViewMediaTypes)).BeginInit();
             this.tabPageCaptureDevices.SuspendLayout();
             this.groupBox2.SuspendLayout();
             this.tabPageTVTunerChannels.SuspendLayout();
@@ -1821,7 +1819,7 @@ namespace RemoteExplorer
             // 
             // tabPageMediaTypes
             // 
-            this.tabPageMediaTypes.Controls.Add(this.dataGridView1);
+            this.tabPageMediaTypes.Controls.Add(this.dataGridViewMediaTypes);
             this.tabPageMediaTypes.Location = new System.Drawing.Point(4, 22);
             this.tabPageMediaTypes.Name = "tabPageMediaTypes";
             this.tabPageMediaTypes.Padding = new System.Windows.Forms.Padding(3);
@@ -1830,21 +1828,21 @@ namespace RemoteExplorer
             this.tabPageMediaTypes.Text = "Media Types";
             this.tabPageMediaTypes.UseVisualStyleBackColor = true;
             // 
-            // dataGridView1
+            // dataGridViewMediaTypes
             // 
-            this.dataGridView1.AutoGenerateColumns = false;
-            this.dataGridView1.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.dataGridView1.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            this.dataGridViewMediaTypes.AutoGenerateColumns = false;
+            this.dataGridViewMediaTypes.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.dataGridViewMediaTypes.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.extensionDataGridViewTextBoxColumn,
             this.isVideoDataGridViewCheckBoxColumn});
-            this.dataGridView1.DataMember = "MediaTypes";
-            this.dataGridView1.DataSource = this.dataSetSettings;
-            this.dataGridView1.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
-            this.dataGridView1.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.dataGridView1.Location = new System.Drawing.Point(3, 3);
-            this.dataGridView1.Name = "dataGridView1";
-            this.dataGridView1.Size = new System.Drawing.Size(599, 268);
-            this.dataGridView1.TabIndex = 0;
+            this.dataGridViewMediaTypes.DataMember = "MediaTypes";
+            this.dataGridViewMediaTypes.DataSource = this.dataSetSettings;
+            this.dataGridViewMediaTypes.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
+            this.dataGridViewMediaTypes.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dataGridViewMediaTypes.Location = new System.Drawing.Point(3, 3);
+            this.dataGridViewMediaTypes.Name = "dataGridViewMediaTypes";
+            this.dataGridViewMediaTypes.Size = new System.Drawing.Size(599, 268);
+            this.dataGridViewMediaTypes.TabIndex = 0;
             // 
             // extensionDataGridViewTextBoxColumn
             // 
@@ -2297,7 +2295,7 @@ namespace RemoteExplorer
             this.tabPageImages.ResumeLayout(false);
             this.tabPageImages.PerformLayout();
             this.tabPageMediaTypes.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridViewMediaTypes)).EndInit();
             this.tabPageCaptureDevices.ResumeLayout(false);
             this.tabPageCaptureDevices.PerformLayout();
             this.groupBox2.ResumeLayout(false);

@@ -61,7 +61,7 @@ namespace RemoteExplorer
 			{
 				pbw.Write(qfpath);
 				// ranges
-				if(null == qranges) pbw.Write((int)0);
+				if(null == qranges) pbw.Write(0);
 				else
 				{
 					pbw.Write(qranges.Length);
@@ -113,7 +113,7 @@ namespace RemoteExplorer
 			base.Write(pbw, flquery);
 			if(!flquery)
 			{
-				if(null == rchecksums) pbw.Write((int)0);
+				if(null == rchecksums) pbw.Write(0);
 				else
 				{
 					pbw.Write(rchecksums.Length);

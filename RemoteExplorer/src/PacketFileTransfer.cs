@@ -13,14 +13,14 @@ namespace RemoteExplorer
 
 		public override byte GetPacketType()
 		{
-			return 14;
+			return (byte)PacketType.FileTransfer;
 		}
 
 		protected override void MakeResponse()
 		{
 			if (qranges == null)
 				return;
-			System.IO.FileStream os=null;
+			FileStream os=null;
 			try
 			{
 				if (qflwrite == false)
@@ -75,10 +75,10 @@ namespace RemoteExplorer
 				pbw.Write(qfpath);
 				pbw.Write(qflwrite);
 				if (qranges == null)
-					pbw.Write((Int32)0);
+					pbw.Write(0);
 				else
 				{
-					pbw.Write((Int32)qranges.Length);
+					pbw.Write(qranges.Length);
 					for (int i = 0; i < qranges.Length; i++)
 					{
 						qranges[i].write(pbw);
@@ -88,10 +88,10 @@ namespace RemoteExplorer
 			if (flquery == qflwrite)
 			{
 				if (qrbuffers == null)
-					pbw.Write((Int32)0);
+					pbw.Write(0);
 				else
 				{
-					pbw.Write((Int32)qrbuffers.Length);
+					pbw.Write(qrbuffers.Length);
 					for (int i = 0; i < qrbuffers.Length; i++)
 					{
 						// a range not read (an error, in rErrors) goes empty

@@ -35,20 +35,20 @@ namespace RemoteExplorer
 		{
 			if(flquery)
 			{
-				if(null == qiconmd5s) pbw.Write((int)0);
+				if(null == qiconmd5s) pbw.Write(0);
 				else
 				{
-					pbw.Write((int)qiconmd5s.Length);
+					pbw.Write(qiconmd5s.Length);
 					for(int ix = 0; ix < qiconmd5s.Length; ++ix)
 						pbw.Write(qiconmd5s[ix]);
 				}
 			}
 			else // response
 			{
-				if(null == ricons) pbw.Write((int)0);
+				if(null == ricons) pbw.Write(0);
 				else
 				{
-					pbw.Write((int)ricons.Length);
+					pbw.Write(ricons.Length);
 					for(int ix = 0; ix < ricons.Length; ++ix)
 						lock(ricons[ix])
 							pbw.Write(ricons[ix], ImageFormat.Png);

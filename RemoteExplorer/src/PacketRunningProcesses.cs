@@ -12,9 +12,9 @@ namespace RemoteExplorer
         public RunningProcess[] rprocesses = null;
 
         /// <summary>
-        /// Packet type 3 identifies this packet; both ends must agree on the number.
+        /// PacketType.RunningProcesses identifies this packet; both ends must agree on the number.
         /// </summary>
-        public override byte GetPacketType() { return 3; }
+        public override byte GetPacketType() { return (byte)PacketType.RunningProcesses; }
         /// <summary>
         /// Built on the answering side: lists every process through WMI and gives each its share of
         /// the summed user-mode time.
@@ -56,11 +56,10 @@ namespace RemoteExplorer
             // user mode time in percent
             for (int i = 0; i < lrp.Count; i++)
             {
-                ulong ut = lutime[i];
                 // The share is of total accumulated user time since each process started, not
                 // current load; e.g. 300 of 1200 units gives 25. If the total is 0 the division
                 // yields NaN and the byte cast is undefined.
-                lrp[i].cpu = (byte)Math.Round((100.0 * ut / ultotalusertime));
+                lrp[i].cpu = (byte)Math.Round(100.0 * lutime[i] / ultotalusertime);
             }
 
             rprocesses = lrp.ToArray();
@@ -75,7 +74,7 @@ namespace RemoteExplorer
             {
                 if(rprocesses == null)
                 {
-                    pbw.Write((Int32)0);
+                    pbw.Write(0);
                     return;
                 }
 

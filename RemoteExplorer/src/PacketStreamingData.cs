@@ -175,7 +175,6 @@ namespace RemoteExplorer
 
             }
 
-            MemoryStream ms = new MemoryStream();
             asffile = new ASFfile(fsreading);
             for (; !asffile.flsuccess; )
             {
