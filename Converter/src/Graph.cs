@@ -88,11 +88,10 @@ namespace Converter
 					{
 						Marshal.ReleaseComObject(m[i]);
 					}
-					catch(Exception ex)
+					catch
 					{
 						// Errors from releasing one object are caught so that the other objects
 						// are still released.
-						string st=ex.Message;
 					}
 				}
 			}
@@ -173,7 +172,7 @@ namespace Converter
 		// seek position
 		public PositionInfo getcurrentposition()
 		{
-			return getcurrentposition((object)mediaseeking);
+			return getcurrentposition(mediaseeking);
 		}
 		public class PositionInfo
 		{
@@ -202,7 +201,7 @@ namespace Converter
 
 		public void setposition(double seconds)
 		{
-			setposition(seconds,(object)mediaseeking);
+			setposition(seconds,mediaseeking);
 		}
 		public static void setposition(double seconds,object mediaseeking)
 		{
@@ -988,7 +987,7 @@ namespace Converter
 				if(devices[i].Name=="BDA MPEG2 Transport Information Filter")
 				{
 					IBaseFilter filter=adddevicefilter(devices[i],"G/MPEG2 transport information filter");
-					int hr=capturegraphbuilder.RenderStream(null,null,(object)mpeg2demux,null,filter);
+					int hr=capturegraphbuilder.RenderStream(null,null,mpeg2demux,null,filter);
 					Marshal.ThrowExceptionForHR(hr);
 					tunerequestinfo=(ITuneRequestInfo)filter;
 					sobjectstorelease.Push(tunerequestinfo);
@@ -996,7 +995,7 @@ namespace Converter
 				else if(devices[i].Name=="MPEG-2 Sections and Tables")
 				{
 					IBaseFilter filter=adddevicefilter(devices[i],"G/MPEG2 transport information filter");
-					int hr=capturegraphbuilder.RenderStream(null,null,(object)mpeg2demux,null,filter);
+					int hr=capturegraphbuilder.RenderStream(null,null,mpeg2demux,null,filter);
 					Marshal.ThrowExceptionForHR(hr);
 				}
 			}
@@ -1575,7 +1574,7 @@ namespace Converter
 		// video window
 		public object getgraphbuilder()
 		{
-			return (object)graphbuilder;
+			return graphbuilder;
 		}
 		public object getvideowindow(IntPtr owner)
 		{
