@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    // J14: CustomActions install / uninstall <folder> hand Resizer.dll to regsvr32 (stubs/regsvr32 on PATH).
+    // CustomActions install / uninstall <folder> hand Resizer.dll to regsvr32 (stubs/regsvr32 on PATH).
     public class CustomActionsTests
     {
         static void runcustomactions(params string[] args)

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    // J5-J8: the folder view's commands, on this computer and on the connected host
+    // the folder view's commands, on this computer and on the connected host
     [Collection("program")]
     public class FolderViewTests
     {
@@ -126,7 +126,7 @@ namespace Tests
             Directory.CreateDirectory(Path.Combine(f, "local"));
             connectself();
 
-            // J7 through the folder view's command
+            // the download through the folder view's command
             Common.settings.KeepTransferFileProperties = true;
             Host.form.Invoke(new Action(() => Host.form.download(new[] { remote }, Path.Combine(f, "local"))));
             string local = Path.Combine(f, "local", "remote.bin");

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    // J2-J4 through the main window's menu commands
+    // connecting and the options, through the main window's menu commands
     [Collection("program")]
     public class MainWindowTests
     {

@@ -13,7 +13,7 @@ namespace Tests
     [Collection("program")]
     public class StartTests
     {
-        // J1: the started main window answers packets on Port and listens on Port + 1.
+        // the started main window answers packets on Port and listens on Port + 1.
         [Fact]
         public void StartedProgramAnswersItsPeersAndRestartsOnANewPort()
         {

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Tests
 {
-    // J9-J12 through the remote host's windows, opened from the main window's menu
+    // the remote host's windows, opened from the main window's menu
     [Collection("program")]
     public class RemoteWindowsTests
     {

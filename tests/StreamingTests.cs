@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests
 {
-    // J13: Play on a remote media file, fetched by an HTTP client from the local web server
+    // Play on a remote media file, fetched by an HTTP client from the local web server
     [Collection("program")]
     public class StreamingTests
     {
