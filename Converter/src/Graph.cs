@@ -750,12 +750,11 @@ namespace Converter
 				int iinputpins=0;
 				hr=crossbar.get_PinCounts(out ioutputpins,out iinputpins);
 				Marshal.ThrowExceptionForHR(hr);
-				// Loops over crossbar outputs; get_PinCounts returns outputs first, and the
-				// variable names use the inverse naming.
-				for(int iinput=0;iinput<ioutputpins;iinput++)
+				// Loops over crossbar outputs; get_PinCounts returns outputs first.
+				for(int ioutput=0;ioutput<ioutputpins;ioutput++)
 				{
 					int irelatedpin=0;
-					hr=crossbar.get_IsRoutedTo(iinput,out irelatedpin);
+					hr=crossbar.get_IsRoutedTo(ioutput,out irelatedpin);
 					Marshal.ThrowExceptionForHR(hr);
 					// Only outputs that nothing is routed to yet are changed; routes already set
 					// are left as they are.
@@ -764,24 +763,24 @@ namespace Converter
 						int iselectedpin=-1;
 						PhysicalConnectorType physicalconnectortype=PhysicalConnectorType.Video_Tuner;
 						//find a pin with a video decoder attached
-						int iinputpin=0;
+						int ioutputpin=0;
 						// Gets the related pin of this output, then what that pin is routed to, so
 						// the output can follow an existing route on a companion crossbar pin.
-						hr=crossbar.get_CrossbarPinInfo(false,iinput,out iinputpin,out physicalconnectortype);
+						hr=crossbar.get_CrossbarPinInfo(false,ioutput,out ioutputpin,out physicalconnectortype);
 						Marshal.ThrowExceptionForHR(hr);
-						if(iinputpin!=-1)
+						if(ioutputpin!=-1)
 						{
-							int iinputirelatedpin=0;
-							hr=crossbar.get_IsRoutedTo(iinputpin,out iinputirelatedpin);
-							if(iinputirelatedpin!=-1)
+							int ioutputirelatedpin=0;
+							hr=crossbar.get_IsRoutedTo(ioutputpin,out ioutputirelatedpin);
+							if(ioutputirelatedpin!=-1)
 							{
-								int ioutputirelatedpin=0;
-								hr=crossbar.get_CrossbarPinInfo(true,iinputirelatedpin,out ioutputirelatedpin,out physicalconnectortype);
+								int iinputirelatedpin=0;
+								hr=crossbar.get_CrossbarPinInfo(true,ioutputirelatedpin,out iinputirelatedpin,out physicalconnectortype);
 								Marshal.ThrowExceptionForHR(hr);
-								if(ioutputirelatedpin!=-1)
+								if(iinputirelatedpin!=-1)
 								{
-									hr=crossbar.CanRoute(iinput,ioutputirelatedpin);
-									if(hr==0) iselectedpin=ioutputirelatedpin;
+									hr=crossbar.CanRoute(ioutput,iinputirelatedpin);
+									if(hr==0) iselectedpin=iinputirelatedpin;
 								}
 							}
 						}
@@ -789,12 +788,12 @@ namespace Converter
 						//find a pin with more pins available for routing (for example composite & s-video)
 						if(iselectedpin==-1)
 						{
-							for(int ioutput=0;ioutput<iinputpins;ioutput++)
+							for(int iinput=0;iinput<iinputpins;iinput++)
 							{
-								hr=crossbar.CanRoute(iinput,ioutput);
+								hr=crossbar.CanRoute(ioutput,iinput);
 								if(hr==0)
 								{
-									iselectedpin=ioutput;
+									iselectedpin=iinput;
 									break;
 								}
 							}
@@ -802,7 +801,7 @@ namespace Converter
 
 						if(iselectedpin!=-1)
 						{
-							hr=crossbar.Route(iinput,iselectedpin);
+							hr=crossbar.Route(ioutput,iselectedpin);
 							Marshal.ThrowExceptionForHR(hr);
 						}
 					}
