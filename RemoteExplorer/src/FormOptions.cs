@@ -443,13 +443,13 @@ namespace RemoteExplorer
 
         private void save()
         {
-            // TryParse sets i to 0 on failure, so the 10000 is never used. The port is changed
+            // TryParse sets port to 0 on failure, so the 10000 is never used. The port is changed
             // only when the text parses.
-            int i = 10000;
-            if (int.TryParse(this.textBoxPort.Text, out i) == true)
+            int port = 10000;
+            if (int.TryParse(this.textBoxPort.Text, out port) == true)
             {
-                bool portchanged = Common.settings.Port != i;
-                Common.settings.Port = i;
+                bool portchanged = Common.settings.Port != port;
+                Common.settings.Port = port;
 
                 // The listeners restart only when the port really changed, since a restart drops
                 // current connections.
@@ -507,8 +507,7 @@ namespace RemoteExplorer
             }
 
             Common.settings.RemoteHosts.Clear();
-            // i is reused as the row index after the port parse.
-            for (i = 0; i < this.dataTableRemoteHosts.Rows.Count; i++)
+            for (int i = 0; i < this.dataTableRemoteHosts.Rows.Count; i++)
             {
                 DataRow dr = this.dataTableRemoteHosts.Rows[i];
 
@@ -554,7 +553,7 @@ namespace RemoteExplorer
             }
 
             Common.settings.users.Clear();
-            for (i = 0; i < this.dataTableUsers.Rows.Count; i++)
+            for (int i = 0; i < this.dataTableUsers.Rows.Count; i++)
             {
                 // Every user row is kept, even with an empty name or password, which then stay
                 // empty strings.
