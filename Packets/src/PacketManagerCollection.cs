@@ -45,7 +45,7 @@ namespace Packets
         /// <param name="pm">the packetmanager of the peer.</param>
         public delegate void dConnected(PacketManager pm);
         /// <summary>
-        /// Occurs when connect.
+        /// Occurs when a peer has connected.
         /// </summary>
         public event dConnected Connected;
         /// <summary>
@@ -54,7 +54,7 @@ namespace Packets
         /// <param name="pm">the packetmanager of the peer.</param>
         public delegate void dDisconnected(PacketManager pm);
         /// <summary>
-        /// Occurs when Disconnected.
+        /// Occurs when a peer has disconnected.
         /// </summary>
         public event dDisconnected Disconnected;
         /// <summary>
@@ -65,7 +65,7 @@ namespace Packets
         /// <param name="password">the password.</param>
         public delegate User dGetUser(PacketManager pm, string name, string password);
         /// <summary>
-        /// Occurs when GetUser.
+        /// Occurs when a user is to be looked up.
         /// </summary>
         public event dGetUser GetUser;
         /// <summary>
